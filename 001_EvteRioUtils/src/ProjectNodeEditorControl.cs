@@ -12,11 +12,7 @@ namespace EvteRio.Utils
 
     using QWhale.Common;
     using QWhale.Syntax;
-    using QWSource = QWhale.Editor.QWEditorSource;
-    using QWhale.Syntax.Lexer;
     using QWhale.Editor;
-    using QWhale.Editor.UI;
-    using QWhale.Common.Forms;
 
     #endregion
 
