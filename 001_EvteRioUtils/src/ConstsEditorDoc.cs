@@ -172,6 +172,7 @@ namespace EvteRio.Utils
     [Flags]
     internal enum ProjectNodeTypes : int
     {
+        None            = 0,
         Assembly        = 1,
         Namespace       = 2,
         ObjectType      = 4,
@@ -202,7 +203,8 @@ namespace EvteRio.Utils
         Remarks = 2,
         Example = 4,
         SeeAlso = 8,
-        Exceptions = 16
+        Exceptions = 16,
+        All = Summary | Remarks | Example | SeeAlso | Exceptions
     }
 
     internal delegate bool DelegateFilterMember(System.Reflection.MemberInfo member);

@@ -9,7 +9,7 @@ namespace EvteRio.Utils
 	/// Grid editor for a table with a caption row and body rows. It raises Changed when columns,
 	/// rows or cell text change.
 	/// </summary>
-	internal class ControlTagComplexTable : UserControl
+	internal class ControlTagMultiColTable : UserControl
 	{
 		private Button fButtonAddColumn;
 		private Button fButtonRemoveColumn;
@@ -87,7 +87,7 @@ namespace EvteRio.Utils
 			ResumeLayout(false);
 		}
 
-		public ControlTagComplexTable()
+		public ControlTagMultiColTable()
 		{
 			InitializeComponent();
 

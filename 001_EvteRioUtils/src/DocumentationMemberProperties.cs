@@ -265,8 +265,8 @@ namespace EvteRio.Utils
 		{
 			get
 			{
-				return (ProjectNodeEditorPages.Summary | ProjectNodeEditorPages.Triggers
-					| ProjectNodeEditorPages.AnyCaller | ProjectNodeEditorPages.Exceptions);
+				return (ProjectNodeEditorPages.Summary | ProjectNodeEditorPages.Remarks | ProjectNodeEditorPages.Example
+					| ProjectNodeEditorPages.SeeAlso | ProjectNodeEditorPages.Exceptions);
 			}
 		}
 
@@ -326,8 +326,8 @@ namespace EvteRio.Utils
 		{
 			get
 			{
-				return (ProjectNodeEditorPages.Summary | ProjectNodeEditorPages.Triggers
-					| ProjectNodeEditorPages.AnyCaller | ProjectNodeEditorPages.Exceptions);
+				return (ProjectNodeEditorPages.Summary | ProjectNodeEditorPages.Remarks | ProjectNodeEditorPages.Example
+					| ProjectNodeEditorPages.SeeAlso | ProjectNodeEditorPages.Exceptions);
 			}
 		}
 
@@ -548,6 +548,202 @@ namespace EvteRio.Utils
 				// See-also links show no editor pages.
 				return ProjectNodeEditorPages.None;
 			}
+		}
+	}
+
+	internal class ProjectNodeMemberNamespace : ProjectNode
+	{
+		public ProjectNodeMemberNamespace(System.Xml.XmlNode node, Project proj, System.Collections.ArrayList existingMembers)
+			: base(node, proj, existingMembers)
+		{
+		}
+
+		internal static ProjectNode CreateFromXmlNode(System.Xml.XmlNode node, Project proj, System.Collections.ArrayList existingMembers)
+		{
+			return new ProjectNodeMemberNamespace(node, proj, existingMembers);
+		}
+
+		public override IProjectNode[] ProjectNodes
+		{
+			get
+			{
+				if (fMembers == null)
+					fMembers = GetMembers(Node, "Types", "Type",
+						new CreateFromXmlNodeDelegate(ProjectNodeMemberType.CreateFromXmlNode),
+						typeof(ProjectNodeMemberType), Project, ExistingSubMembers) as ProjectNodeMemberType[];
+				return fMembers;
+			}
+		}
+
+		public override ProjectNodeEditorPages EditorPages
+		{
+			get
+			{
+				return ProjectNodeEditorPages.None;
+			}
+		}
+
+		private IProjectNode[] fMembers;
+	}
+
+	internal class ProjectNodeConceptualTopic : ProjectNode
+	{
+		/// <summary>
+		/// Topics are never matched against existing members, so IsObsolete is overridden below.
+		/// </summary>
+		public ProjectNodeConceptualTopic(System.Xml.XmlNode node, Project proj)
+			: base(node, proj, null)
+		{
+		}
+
+		internal static ProjectNode CreateFromXmlNode(System.Xml.XmlNode node, Project proj, System.Collections.ArrayList existingMembers)
+		{
+			return new ProjectNodeConceptualTopic(node, proj);
+		}
+
+		public string Id
+		{
+			get
+			{
+				System.Xml.XmlAttribute attribId = Node.Attributes["Id"];
+				return attribId == null ? null : attribId.Value;
+			}
+		}
+
+		public override void AddSubProjectNode(IProjectNode projectNode)
+		{
+			if (projectNode == null)
+				throw new ArgumentNullException("ProjectNodeConceptualTopic.AddSubProjectNode(projectNode)");
+			if (projectNode.Project != this.Project)
+				throw new ArgumentException("ProjectNodeConceptualTopic.AddSubProjectNode: The member is created with another project.");
+			ProjectNodeConceptualTopic topic = projectNode as ProjectNodeConceptualTopic;
+			if (topic == null)
+				throw new ArgumentException("ProjectNodeConceptualTopic.AddSubProjectNode: This type of member cannot be added to the topic.");
+			// Only a detached node may be added.
+			if (topic.Node.ParentNode != null)
+				throw new ArgumentException("ProjectNodeConceptualTopic.AddSubProjectNode: The member is already added to this project.");
+			// The container is created on first use so an empty topic carries no empty element.
+			System.Xml.XmlNode nodeTopics = Node.SelectSingleNode("ConceptualTopics");
+			if (nodeTopics == null)
+			{
+				nodeTopics = Node.OwnerDocument.CreateElement("ConceptualTopics");
+				Node.AppendChild(nodeTopics);
+			}
+			Project.AddMember(nodeTopics, topic.Node);
+		}
+
+		public override string GetNameToEdit()
+		{
+			return Name;
+		}
+
+		public override void SetName(string newName)
+		{
+			Project.SetTopicNameAndDisplayName(Node, newName);
+		}
+
+		public override void SetTopicId(string newId)
+		{
+			Project.SetTopicId(Node, newId);
+		}
+
+		public override bool CanPlaceBefore(IProjectNode projectNode, IProjectNode prevSiblingProjectNode)
+		{
+			if (projectNode == null)
+				throw new ArgumentNullException("ProjectNodeConceptualTopic.CanPlaceBefore(projectNode)");
+			return CanPlaceBeside(projectNode as ProjectNodeConceptualTopic, prevSiblingProjectNode as ProjectNodeConceptualTopic);
+		}
+
+		public override bool CanPlaceAfter(IProjectNode projectNode, IProjectNode nextSiblingProjectNode)
+		{
+			if (projectNode == null)
+				throw new ArgumentNullException("ProjectNodeConceptualTopic.CanPlaceAfter(projectNode)");
+			return CanPlaceBeside(projectNode as ProjectNodeConceptualTopic, nextSiblingProjectNode as ProjectNodeConceptualTopic);
+		}
+
+		/// <summary>
+		/// A topic cannot be placed beside itself, nor beside its own descendants.
+		/// </summary>
+		private bool CanPlaceBeside(ProjectNodeConceptualTopic target, ProjectNodeConceptualTopic sibling)
+		{
+			if (target == null && sibling == null)
+				return false;
+			if (target != null && Node == target.Node || sibling != null && Node == sibling.Node)
+				return false;
+			if (target != null)
+			{
+				for (System.Xml.XmlNode parent = target.Node.ParentNode; parent != null; parent = parent.ParentNode)
+				{
+					if (parent == Node)
+						return false;
+				}
+			}
+			return true;
+		}
+
+		public override void PlaceBefore(IProjectNode projectNode, IProjectNode prevSiblingProjectNode)
+		{
+			if (!CanPlaceBefore(projectNode, prevSiblingProjectNode))
+				throw new ArgumentException("ProjectNodeConceptualTopic.PlaceBefore");
+			ProjectNodeConceptualTopic target = projectNode as ProjectNodeConceptualTopic;
+			Project.RemoveMember(Node);
+			if (target != null)
+				Project.InsertMemberBeforeNode(target.Node, Node);
+			else
+				Project.InsertMemberAfterNode((prevSiblingProjectNode as ProjectNodeConceptualTopic).Node, Node);
+		}
+
+		public override void PlaceAfter(IProjectNode projectNode, IProjectNode nextSiblingProjectNode)
+		{
+			if (!CanPlaceAfter(projectNode, nextSiblingProjectNode))
+				throw new ArgumentException("ProjectNodeConceptualTopic.PlaceAfter");
+			ProjectNodeConceptualTopic target = projectNode as ProjectNodeConceptualTopic;
+			Project.RemoveMember(Node);
+			if (target != null)
+				Project.InsertMemberAfterNode(target.Node, Node);
+			else
+				Project.InsertMemberBeforeNode((nextSiblingProjectNode as ProjectNodeConceptualTopic).Node, Node);
+		}
+
+		/// <summary>
+		/// Read fresh on every call, so moves in the tree show without a cache reset.
+		/// </summary>
+		public override IProjectNode[] ProjectNodes
+		{
+			get
+			{
+				return GetMembers(Node, "ConceptualTopics", "ConceptualTopic",
+					new CreateFromXmlNodeDelegate(CreateFromXmlNode),
+					typeof(ProjectNodeConceptualTopic), Project, null) as ProjectNodeConceptualTopic[];
+			}
+		}
+
+		public override ProjectNodeEditorPages EditorPages
+		{
+			get
+			{
+				return ProjectNodeEditorPages.Summary;
+			}
+		}
+
+		public override bool IsObsolete
+		{
+			get { return false; }
+		}
+
+		public override bool CanRemove
+		{
+			get { return true; }
+		}
+
+		public override ProjectNodeTypes AllowedToAddProjectNodeTypes
+		{
+			get { return ProjectNodeTypes.ConceptualTopic; }
+		}
+
+		public override bool CanMove
+		{
+			get { return true; }
 		}
 	}
 }

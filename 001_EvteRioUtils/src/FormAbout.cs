@@ -11,7 +11,7 @@ namespace EvteRio.Utils
 	/// Borderless about box; the back colour equals TransparencyKey, so the form shows only its
 	/// panel and picture.
 	/// </summary>
-	internal class FormAbout : System.Windows.Forms.Form
+	internal class InfoAbout : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.PictureBox fPictureBox;
 		private System.Windows.Forms.Label fLabelName;
@@ -24,7 +24,7 @@ namespace EvteRio.Utils
 		private System.Windows.Forms.Label linkLabelWWW;
 		private System.ComponentModel.Container components = null;
 
-		public FormAbout()
+		public InfoAbout()
 		{
 			InitializeComponent();
 		}
@@ -51,7 +51,7 @@ namespace EvteRio.Utils
 		/// </summary>
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormAbout));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InfoAbout));
 			this.fPictureBox = new System.Windows.Forms.PictureBox();
 			this.fLabelName = new System.Windows.Forms.Label();
 			this.fPanel = new System.Windows.Forms.Panel();

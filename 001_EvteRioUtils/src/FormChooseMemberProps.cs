@@ -4,13 +4,13 @@ using System.Windows.Forms;
 
 namespace EvteRio.Utils
 {
-	internal class FormChooseMemberProps : Form
+	internal class GetNonDescrNodes : Form
 	{
 		private Button fButtonCancel;
 		private TreeView fTreeView;
 		private Button fButtonOK;
 
-		public FormChooseMemberProps()
+		public GetNonDescrNodes()
 		{
 			InitializeComponent();
 		}
@@ -77,27 +77,27 @@ namespace EvteRio.Utils
 		{
 			// One checkbox node per flag value except None. The node text is the enum name, so
 			// Result can parse it back.
-			MemberProperties[] properties = (MemberProperties[])Enum.GetValues(typeof(MemberProperties));
+			ProjectNodeEditorPages[] properties = (ProjectNodeEditorPages[])Enum.GetValues(typeof(ProjectNodeEditorPages));
 
-			foreach (MemberProperties property in properties)
+			foreach (ProjectNodeEditorPages property in properties)
 			{
-				if (property == MemberProperties.None)
+				if (property == ProjectNodeEditorPages.None)
 					continue;
 				fTreeView.Nodes.Add(property.ToString());
 			}
 		}
 
-		public MemberProperties Result
+		public ProjectNodeEditorPages Result
 		{
 			get
 			{
 				// Checked flags are OR-ed together. With nothing checked, None is returned.
-				MemberProperties res = MemberProperties.None;
+				ProjectNodeEditorPages res = ProjectNodeEditorPages.None;
 
 				foreach (TreeNode node in fTreeView.Nodes)
 				{
 					if (node.Checked)
-						res |= (MemberProperties)Enum.Parse(typeof(MemberProperties), node.Text);
+						res |= (ProjectNodeEditorPages)Enum.Parse(typeof(ProjectNodeEditorPages), node.Text);
 				}
 
 				return res;

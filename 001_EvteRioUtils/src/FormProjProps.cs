@@ -14,16 +14,16 @@ namespace EvteRio.Utils {
     /// Edits a Project in place: the fields are copied into the controls on construction and
     /// written back only when the dialog closes with OK.
     /// </summary>
-    internal class FormProjProps : Form {
+    internal class ProjectProperties : Form {
 
         private Project fProj;
 
         #region Initialize
 
-        private Label fLabelName;
+        private Label fLabelCompany;
         private Button fButtonOK;
         private Button fButtonCancel;
-        private TextBox fTextBoxName;
+        private TextBox fTextBoxCompany;
         private GroupBox fGroupBoxOut;
         private TextBox fTextBoxXmlSummaries;
         private FolderBrowserDialog fFolderBrowserDialog;
@@ -43,10 +43,10 @@ namespace EvteRio.Utils {
         private TextBox fTextBoxDocSetList;
         private TextBox fTextBoxVersion;
         private Label fLabelVersion;
-        private Button fButtonHeaderImagePath;
-        private Label fLabelHeaderImagePath;
-        private TextBox fTextBoxHeaderImagePath;
-        private OpenFileDialog fOpenFileDialogImage;
+        private Button fButtonCustomDictionary;
+        private Label fLabelCustomDictionary;
+        private TextBox fTextBoxCustomDictionary;
+        private OpenFileDialog fOpenFileDialogDictionary;
         private GroupBox fGroupBoxAssemblies;
         private Button fButtonRemoveAssembly;
         private Button fButtonAddAssembly;
@@ -54,14 +54,11 @@ namespace EvteRio.Utils {
         private Label fLabelManual;
         private Button fButtonManual;
         private TextBox fTextBoxManual;
-        private Button fButtonAdditionalTopics;
-        private TextBox fTextBoxAdditionalTopics;
-        private Label fLabelAdditionalTopics;
+        private Button fButtonMedia;
+        private TextBox fTextBoxMedia;
+        private Label fLabelMedia;
         private Label fLabelHelpNamespace;
         private TextBox fTextBoxHelpNamespace;
-        private Label fLabelSystemHelpNamespace;
-        private ComboBox fComboBoxSystemHelpNamespace;
-        private CheckBox fCheckBoxAddNavigationLinksToAddionalTopics;
         private Button fButtonHelp;
         private TreeView fTreeViewAssemblies;
         private String fPathProj;
@@ -70,18 +67,18 @@ namespace EvteRio.Utils {
         /// name is shown read-only and never written back; pathProj may be null, in which case the
         /// folder pickers get no project-folder default.
         /// </summary>
-        public FormProjProps(Project proj, String name, String pathProj) {
+        public ProjectProperties(Project proj) {
 
             // Checked before InitializeComponent, so a null project fails before any control is
             // created.
             if (proj == null) {
-                throw new ArgumentNullException("FormProjProps(proj)");
+                throw new ArgumentNullException("ProjectProperties(proj)");
             }
 
             InitializeComponent();
 
             fProj = proj;
-            fTextBoxName.Text = name;
+            fTextBoxCompany.Text = proj.Company;
             fTextBoxTitle.Text = proj.Title;
             fTextBoxFeedbackEmail.Text = proj.FeedbackEmail;
             fTextBoxDocSetList.Text = proj.DocSetList;
@@ -89,32 +86,29 @@ namespace EvteRio.Utils {
             if (proj.Version != null) {
                 fTextBoxVersion.Text = proj.Version.ToString();
             }
-            fTextBoxHeaderImagePath.Text = proj.HeaderImagePath;
+            fTextBoxCustomDictionary.Text = proj.CustomDictionary;
             fTextBoxHelpNamespace.Text = proj.HelpNamespace;
-            fComboBoxSystemHelpNamespace.Text = proj.SystemHelpNamespace;
-            fCheckBoxAddNavigationLinksToAddionalTopics.Checked =
-                    proj.AddNavigationLinksToAdditionalTopics;
-            fTextBoxXmlSummaries.Text = proj.DirXmlSummaries;
-            fTextBoxXmlComplete.Text = proj.DirXmlComplete;
-            fTextBoxAdditionalTopics.Text = proj.DirAdditionalTopics;
-            fTextBoxHelpSolution.Text = proj.HelpSolutionOutDir;
-            fTextBoxManual.Text = proj.DirManual;
-            fPathProj = pathProj;
+            fTextBoxXmlSummaries.Text = proj.OutDirXmlSummaries;
+            fTextBoxXmlComplete.Text = proj.OutDirXmlComplete;
+            fTextBoxMedia.Text = proj.DirMedia;
+            fTextBoxHelpSolution.Text = proj.OutDirHelpSolution;
+            fTextBoxManual.Text = proj.OutDirManual;
+            fPathProj = proj.FullPathFileName;
             // Must run after fProj is set, since it reads fProj.LibPaths.
             LoadAssemblyPaths();
         }
 
        private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources =
-                new System.ComponentModel.ComponentResourceManager(typeof(FormProjProps));
-            this.fLabelName = new System.Windows.Forms.Label();
+                new System.ComponentModel.ComponentResourceManager(typeof(ProjectProperties));
+            this.fLabelCompany = new System.Windows.Forms.Label();
             this.fButtonOK = new System.Windows.Forms.Button();
             this.fButtonCancel = new System.Windows.Forms.Button();
-            this.fTextBoxName = new System.Windows.Forms.TextBox();
+            this.fTextBoxCompany = new System.Windows.Forms.TextBox();
             this.fGroupBoxOut = new System.Windows.Forms.GroupBox();
-            this.fButtonAdditionalTopics = new System.Windows.Forms.Button();
-            this.fTextBoxAdditionalTopics = new System.Windows.Forms.TextBox();
-            this.fLabelAdditionalTopics = new System.Windows.Forms.Label();
+            this.fButtonMedia = new System.Windows.Forms.Button();
+            this.fTextBoxMedia = new System.Windows.Forms.TextBox();
+            this.fLabelMedia = new System.Windows.Forms.Label();
             this.fButtonManual = new System.Windows.Forms.Button();
             this.fTextBoxManual = new System.Windows.Forms.TextBox();
             this.fLabelManual = new System.Windows.Forms.Label();
@@ -136,32 +130,29 @@ namespace EvteRio.Utils {
             this.fLabelDocSetList = new System.Windows.Forms.Label();
             this.fTextBoxVersion = new System.Windows.Forms.TextBox();
             this.fLabelVersion = new System.Windows.Forms.Label();
-            this.fLabelHeaderImagePath = new System.Windows.Forms.Label();
-            this.fTextBoxHeaderImagePath = new System.Windows.Forms.TextBox();
-            this.fButtonHeaderImagePath = new System.Windows.Forms.Button();
-            this.fOpenFileDialogImage = new System.Windows.Forms.OpenFileDialog();
+            this.fLabelCustomDictionary = new System.Windows.Forms.Label();
+            this.fTextBoxCustomDictionary = new System.Windows.Forms.TextBox();
+            this.fButtonCustomDictionary = new System.Windows.Forms.Button();
+            this.fOpenFileDialogDictionary = new System.Windows.Forms.OpenFileDialog();
             this.fButtonRemoveAssembly = new System.Windows.Forms.Button();
             this.fButtonAddAssembly = new System.Windows.Forms.Button();
             this.fGroupBoxAssemblies = new System.Windows.Forms.GroupBox();
             this.fOpenFileDialogAssembly = new System.Windows.Forms.OpenFileDialog();
             this.fTextBoxHelpNamespace = new System.Windows.Forms.TextBox();
             this.fLabelHelpNamespace = new System.Windows.Forms.Label();
-            this.fLabelSystemHelpNamespace = new System.Windows.Forms.Label();
-            this.fComboBoxSystemHelpNamespace = new System.Windows.Forms.ComboBox();
-            this.fCheckBoxAddNavigationLinksToAddionalTopics = new System.Windows.Forms.CheckBox();
             this.fButtonHelp = new System.Windows.Forms.Button();
             this.fTreeViewAssemblies = new System.Windows.Forms.TreeView();
             this.fGroupBoxOut.SuspendLayout();
             this.fGroupBoxAssemblies.SuspendLayout();
             this.SuspendLayout();
             // 
-            // fLabelName
+            // fLabelCompany
             // 
-            this.fLabelName.Location = new System.Drawing.Point(8, 10);
-            this.fLabelName.Name = "fLabelName";
-            this.fLabelName.Size = new System.Drawing.Size(40, 16);
-            this.fLabelName.TabIndex = 0;
-            this.fLabelName.Text = "Name:";
+            this.fLabelCompany.Location = new System.Drawing.Point(8, 10);
+            this.fLabelCompany.Name = "fLabelCompany";
+            this.fLabelCompany.Size = new System.Drawing.Size(40, 16);
+            this.fLabelCompany.TabIndex = 0;
+            this.fLabelCompany.Text = "Company:";
             // 
             // fButtonOK
             // 
@@ -185,22 +176,21 @@ namespace EvteRio.Utils {
             this.fButtonCancel.TabIndex = 20;
             this.fButtonCancel.Text = "Cancel";
             //
-            // fTextBoxName
+            // fTextBoxCompany
             // 
-            this.fTextBoxName.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right)));
-            this.fTextBoxName.Location = new System.Drawing.Point(48, 8);
-            this.fTextBoxName.Name = "fTextBoxName";
-            this.fTextBoxName.ReadOnly = true;
-            this.fTextBoxName.Size = new System.Drawing.Size(456, 21);
-            this.fTextBoxName.TabIndex = 1;
+            this.fTextBoxCompany.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right)));
+            this.fTextBoxCompany.Location = new System.Drawing.Point(48, 8);
+            this.fTextBoxCompany.Name = "fTextBoxCompany";
+                        this.fTextBoxCompany.Size = new System.Drawing.Size(456, 21);
+            this.fTextBoxCompany.TabIndex = 1;
             // 
             // fGroupBoxOut
             // 
             this.fGroupBoxOut.Anchor = ((AnchorStyles)
                     (((AnchorStyles.Bottom | AnchorStyles.Left) | AnchorStyles.Right)));
-            this.fGroupBoxOut.Controls.Add(this.fButtonAdditionalTopics);
-            this.fGroupBoxOut.Controls.Add(this.fTextBoxAdditionalTopics);
-            this.fGroupBoxOut.Controls.Add(this.fLabelAdditionalTopics);
+            this.fGroupBoxOut.Controls.Add(this.fButtonMedia);
+            this.fGroupBoxOut.Controls.Add(this.fTextBoxMedia);
+            this.fGroupBoxOut.Controls.Add(this.fLabelMedia);
             this.fGroupBoxOut.Controls.Add(this.fButtonManual);
             this.fGroupBoxOut.Controls.Add(this.fTextBoxManual);
             this.fGroupBoxOut.Controls.Add(this.fLabelManual);
@@ -221,35 +211,35 @@ namespace EvteRio.Utils {
             this.fGroupBoxOut.TabStop = false;
             this.fGroupBoxOut.Text = "Output";
             // 
-            // fButtonAdditionalTopics
+            // fButtonMedia
             // 
-            this.fButtonAdditionalTopics.Anchor = ((AnchorStyles)
+            this.fButtonMedia.Anchor = ((AnchorStyles)
                 (( AnchorStyles.Top | AnchorStyles.Right)));
-            this.fButtonAdditionalTopics.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.fButtonAdditionalTopics.Location = new System.Drawing.Point(460, 76);
-            this.fButtonAdditionalTopics.Name = "fButtonAdditionalTopics";
-            this.fButtonAdditionalTopics.Size = new System.Drawing.Size(24, 20);
-            this.fButtonAdditionalTopics.TabIndex = 8;
-            this.fButtonAdditionalTopics.Text = "...";
-            this.fButtonAdditionalTopics.Click += new System.EventHandler(
+            this.fButtonMedia.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.fButtonMedia.Location = new System.Drawing.Point(460, 76);
+            this.fButtonMedia.Name = "fButtonMedia";
+            this.fButtonMedia.Size = new System.Drawing.Size(24, 20);
+            this.fButtonMedia.TabIndex = 8;
+            this.fButtonMedia.Text = "...";
+            this.fButtonMedia.Click += new System.EventHandler(
                     this.fButtonAdditionalTopics_Click);
             //
-            // fTextBoxAdditionalTopics
+            // fTextBoxMedia
             // 
-            this.fTextBoxAdditionalTopics.Anchor = ((AnchorStyles)
+            this.fTextBoxMedia.Anchor = ((AnchorStyles)
                 (( AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right)));
-            this.fTextBoxAdditionalTopics.Location = new System.Drawing.Point(136, 76);
-            this.fTextBoxAdditionalTopics.Name = "fTextBoxAdditionalTopics";
-            this.fTextBoxAdditionalTopics.Size = new System.Drawing.Size(312, 21);
-            this.fTextBoxAdditionalTopics.TabIndex = 7;
+            this.fTextBoxMedia.Location = new System.Drawing.Point(136, 76);
+            this.fTextBoxMedia.Name = "fTextBoxMedia";
+            this.fTextBoxMedia.Size = new System.Drawing.Size(312, 21);
+            this.fTextBoxMedia.TabIndex = 7;
             // 
-            // fLabelAdditionalTopics
+            // fLabelMedia
             // 
-            this.fLabelAdditionalTopics.Location = new System.Drawing.Point(8, 78);
-            this.fLabelAdditionalTopics.Name = "fLabelAdditionalTopics";
-            this.fLabelAdditionalTopics.Size = new System.Drawing.Size(128, 18);
-            this.fLabelAdditionalTopics.TabIndex = 6;
-            this.fLabelAdditionalTopics.Text = "Additional Topics:";
+            this.fLabelMedia.Location = new System.Drawing.Point(8, 78);
+            this.fLabelMedia.Name = "fLabelMedia";
+            this.fLabelMedia.Size = new System.Drawing.Size(128, 18);
+            this.fLabelMedia.TabIndex = 6;
+            this.fLabelMedia.Text = "Media:";
             // 
             // fButtonManual
             // 
@@ -451,44 +441,44 @@ namespace EvteRio.Utils {
             this.fLabelVersion.TabIndex = 9;
             this.fLabelVersion.Text = "Version:";
             // 
-            // fLabelHeaderImagePath
+            // fLabelCustomDictionary
             // 
-            this.fLabelHeaderImagePath.Anchor = ((AnchorStyles)
+            this.fLabelCustomDictionary.Anchor = ((AnchorStyles)
                 (( AnchorStyles.Bottom | AnchorStyles.Left)));
-            this.fLabelHeaderImagePath.Location = new System.Drawing.Point(8, 232);
-            this.fLabelHeaderImagePath.Name = "fLabelHeaderImagePath";
-            this.fLabelHeaderImagePath.Size = new System.Drawing.Size(136, 16);
-            this.fLabelHeaderImagePath.TabIndex = 11;
-            this.fLabelHeaderImagePath.Text = "Header Image Path:";
+            this.fLabelCustomDictionary.Location = new System.Drawing.Point(8, 232);
+            this.fLabelCustomDictionary.Name = "fLabelCustomDictionary";
+            this.fLabelCustomDictionary.Size = new System.Drawing.Size(136, 16);
+            this.fLabelCustomDictionary.TabIndex = 11;
+            this.fLabelCustomDictionary.Text = "Custom Dictionary:";
             // 
-            // fTextBoxHeaderImagePath
+            // fTextBoxCustomDictionary
             // 
-            this.fTextBoxHeaderImagePath.Anchor = ((AnchorStyles)
+            this.fTextBoxCustomDictionary.Anchor = ((AnchorStyles)
                 (( ( AnchorStyles.Bottom | AnchorStyles.Left)
                 | AnchorStyles.Right)));
-            this.fTextBoxHeaderImagePath.Location = new System.Drawing.Point(144, 230);
-            this.fTextBoxHeaderImagePath.Name = "fTextBoxHeaderImagePath";
-            this.fTextBoxHeaderImagePath.Size = new System.Drawing.Size(324, 21);
-            this.fTextBoxHeaderImagePath.TabIndex = 12;
+            this.fTextBoxCustomDictionary.Location = new System.Drawing.Point(144, 230);
+            this.fTextBoxCustomDictionary.Name = "fTextBoxCustomDictionary";
+            this.fTextBoxCustomDictionary.Size = new System.Drawing.Size(324, 21);
+            this.fTextBoxCustomDictionary.TabIndex = 12;
             // 
-            // fButtonHeaderImagePath
+            // fButtonCustomDictionary
             // 
-            this.fButtonHeaderImagePath.Anchor = ((AnchorStyles)
+            this.fButtonCustomDictionary.Anchor = ((AnchorStyles)
                 (( AnchorStyles.Bottom | AnchorStyles.Right)));
-            this.fButtonHeaderImagePath.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.fButtonHeaderImagePath.Location = new System.Drawing.Point(480, 230);
-            this.fButtonHeaderImagePath.Name = "fButtonHeaderImagePath";
-            this.fButtonHeaderImagePath.Size = new System.Drawing.Size(24, 20);
-            this.fButtonHeaderImagePath.TabIndex = 13;
-            this.fButtonHeaderImagePath.Text = "...";
-            this.fButtonHeaderImagePath.Click += new System.EventHandler(
+            this.fButtonCustomDictionary.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.fButtonCustomDictionary.Location = new System.Drawing.Point(480, 230);
+            this.fButtonCustomDictionary.Name = "fButtonCustomDictionary";
+            this.fButtonCustomDictionary.Size = new System.Drawing.Size(24, 20);
+            this.fButtonCustomDictionary.TabIndex = 13;
+            this.fButtonCustomDictionary.Text = "...";
+            this.fButtonCustomDictionary.Click += new System.EventHandler(
                     this.fButtonHeaderImagePath_Click);
             // 
-            // fOpenFileDialogImage
+            // fOpenFileDialogDictionary
             // 
-            this.fOpenFileDialogImage.Filter = "Images |*.bmp;*.gif;*.jpg;*.jpeg|All files|*.*";
-            this.fOpenFileDialogImage.ShowReadOnly = true;
-            this.fOpenFileDialogImage.Title = "DocMounter. Select Image";
+            this.fOpenFileDialogDictionary.Filter = "Dictionaries |*.dic;*.txt|All files|*.*";
+            this.fOpenFileDialogDictionary.ShowReadOnly = true;
+            this.fOpenFileDialogDictionary.Title = "DocMounter. Select Custom Dictionary";
             // 
             // fButtonRemoveAssembly
             // 
@@ -555,44 +545,6 @@ namespace EvteRio.Utils {
             this.fLabelHelpNamespace.TabIndex = 14;
             this.fLabelHelpNamespace.Text = "Help Namespace:";
             // 
-            // fLabelSystemHelpNamespace
-            // 
-            this.fLabelSystemHelpNamespace.Anchor = ((AnchorStyles)
-                (( AnchorStyles.Bottom | AnchorStyles.Left)));
-            this.fLabelSystemHelpNamespace.Location = new System.Drawing.Point(8, 290);
-            this.fLabelSystemHelpNamespace.Name = "fLabelSystemHelpNamespace";
-            this.fLabelSystemHelpNamespace.Size = new System.Drawing.Size(136, 16);
-            this.fLabelSystemHelpNamespace.TabIndex = 16;
-            this.fLabelSystemHelpNamespace.Text = "System Help Namespace:";
-            // 
-            // fComboBoxSystemHelpNamespace
-            // 
-            this.fComboBoxSystemHelpNamespace.Anchor = ((AnchorStyles)((AnchorStyles.Bottom
-                        | AnchorStyles.Left)
-                        | AnchorStyles.Right));
-            this.fComboBoxSystemHelpNamespace.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.fComboBoxSystemHelpNamespace.FormattingEnabled = true;
-            this.fComboBoxSystemHelpNamespace.Items.AddRange(new object[] {
-                    "MS.NETDEVFX.v20.en",
-                    "MS.NETFrameworkSDKv1.1"});
-            this.fComboBoxSystemHelpNamespace.Location = new System.Drawing.Point(144, 288);
-            this.fComboBoxSystemHelpNamespace.Name = "fComboBoxSystemHelpNamespace";
-            this.fComboBoxSystemHelpNamespace.Size = new System.Drawing.Size(360, 21);
-            this.fComboBoxSystemHelpNamespace.Sorted = true;
-            this.fComboBoxSystemHelpNamespace.TabIndex = 21;
-            // 
-            // fCheckBoxAddNavigationLinksToAddionalTopics
-            // 
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.Anchor = ((AnchorStyles)
-                (( AnchorStyles.Bottom | AnchorStyles.Left)));
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.AutoSize = true;
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.Location = new System.Drawing.Point(8, 320);
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.Name = "fCheckBoxAddNavigationLinksToAddionalTopics";
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.Size = new System.Drawing.Size(221, 17);
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.TabIndex = 22;
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.Text = "Add Navigation Links to Additional Topics";
-            this.fCheckBoxAddNavigationLinksToAddionalTopics.UseVisualStyleBackColor = true;
-            // 
             // fButtonHelp
             // 
             this.fButtonHelp.Anchor = ((AnchorStyles)
@@ -628,28 +580,25 @@ namespace EvteRio.Utils {
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.ClientSize = new System.Drawing.Size(512, 541);
             this.Controls.Add(this.fButtonHelp);
-            this.Controls.Add(this.fCheckBoxAddNavigationLinksToAddionalTopics);
-            this.Controls.Add(this.fComboBoxSystemHelpNamespace);
-            this.Controls.Add(this.fLabelSystemHelpNamespace);
             this.Controls.Add(this.fTextBoxHelpNamespace);
             this.Controls.Add(this.fLabelHelpNamespace);
             this.Controls.Add(this.fGroupBoxAssemblies);
             this.Controls.Add(this.fTextBoxFeedbackEmail);
-            this.Controls.Add(this.fTextBoxName);
+            this.Controls.Add(this.fTextBoxCompany);
             this.Controls.Add(this.fTextBoxTitle);
             this.Controls.Add(this.fTextBoxDocSetList);
             this.Controls.Add(this.fTextBoxVersion);
-            this.Controls.Add(this.fTextBoxHeaderImagePath);
+            this.Controls.Add(this.fTextBoxCustomDictionary);
             this.Controls.Add(this.fLabelFeedbackEmail);
             this.Controls.Add(this.fGroupBoxOut);
             this.Controls.Add(this.fButtonCancel);
             this.Controls.Add(this.fButtonOK);
-            this.Controls.Add(this.fLabelName);
+            this.Controls.Add(this.fLabelCompany);
             this.Controls.Add(this.fLabelTitle);
             this.Controls.Add(this.fLabelDocSetList);
             this.Controls.Add(this.fLabelVersion);
-            this.Controls.Add(this.fLabelHeaderImagePath);
-            this.Controls.Add(this.fButtonHeaderImagePath);
+            this.Controls.Add(this.fLabelCustomDictionary);
+            this.Controls.Add(this.fButtonCustomDictionary);
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular,
                 System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -705,14 +654,14 @@ namespace EvteRio.Utils {
         }
 
         private void fButtonAdditionalTopics_Click(object sender, System.EventArgs e) {
-            if (fTextBoxAdditionalTopics.Text != null && fTextBoxAdditionalTopics.Text.Length > 0) {
-                fFolderBrowserDialog.SelectedPath = fTextBoxAdditionalTopics.Text;
+            if (fTextBoxMedia.Text != null && fTextBoxMedia.Text.Length > 0) {
+                fFolderBrowserDialog.SelectedPath = fTextBoxMedia.Text;
             }
             else if (fPathProj != null) {
                 fFolderBrowserDialog.SelectedPath = Path.GetDirectoryName(fPathProj);
             }
             if (fFolderBrowserDialog.ShowDialog(this) == DialogResult.OK) {
-                fTextBoxAdditionalTopics.Text = fFolderBrowserDialog.SelectedPath;
+                fTextBoxMedia.Text = fFolderBrowserDialog.SelectedPath;
             }
         }
 
@@ -758,12 +707,12 @@ namespace EvteRio.Utils {
         /// Opens in the folder of the current image path. The file name itself is not preselected.
         /// </summary>
         private void fButtonHeaderImagePath_Click(object sender, System.EventArgs e) {
-            if (fTextBoxHeaderImagePath.Text != null && fTextBoxHeaderImagePath.Text.Length > 0) {
-                fOpenFileDialogImage.InitialDirectory =
-                    Path.GetDirectoryName(fTextBoxHeaderImagePath.Text);
+            if (fTextBoxCustomDictionary.Text != null && fTextBoxCustomDictionary.Text.Length > 0) {
+                fOpenFileDialogDictionary.InitialDirectory =
+                    Path.GetDirectoryName(fTextBoxCustomDictionary.Text);
             }
-            if (fOpenFileDialogImage.ShowDialog(this) == DialogResult.OK) {
-                fTextBoxHeaderImagePath.Text = fOpenFileDialogImage.FileName;
+            if (fOpenFileDialogDictionary.ShowDialog(this) == DialogResult.OK) {
+                fTextBoxCustomDictionary.Text = fOpenFileDialogDictionary.FileName;
             }
         }
 
@@ -783,18 +732,16 @@ namespace EvteRio.Utils {
                     fProj.Version = null;
                 }
                 else {
-                    fProj.Version = new Version(fTextBoxVersion.Text);
+                    fProj.Version = new Version(fTextBoxVersion.Text).ToString();
                 }
-                fProj.HeaderImagePath = fTextBoxHeaderImagePath.Text;
+                fProj.Company = fTextBoxCompany.Text;
+                fProj.CustomDictionary = fTextBoxCustomDictionary.Text;
                 fProj.HelpNamespace = fTextBoxHelpNamespace.Text;
-                fProj.SystemHelpNamespace = fComboBoxSystemHelpNamespace.Text;
-                fProj.AddNavigationLinksToAdditionalTopics =
-                    fCheckBoxAddNavigationLinksToAddionalTopics.Checked;
-                fProj.DirXmlSummaries = fTextBoxXmlSummaries.Text;
-                fProj.DirXmlComplete = fTextBoxXmlComplete.Text;
-                fProj.DirAdditionalTopics = fTextBoxAdditionalTopics.Text;
-                fProj.HelpSolutionOutDir = fTextBoxHelpSolution.Text;
-                fProj.DirManual = fTextBoxManual.Text;
+                fProj.OutDirXmlSummaries = fTextBoxXmlSummaries.Text;
+                fProj.OutDirXmlComplete = fTextBoxXmlComplete.Text;
+                fProj.DirMedia = fTextBoxMedia.Text;
+                fProj.OutDirHelpSolution = fTextBoxHelpSolution.Text;
+                fProj.OutDirManual = fTextBoxManual.Text;
                 // Replaces the whole assembly list with the tree contents, in tree order.
                 SaveAssemblyPaths();
             }
@@ -837,7 +784,7 @@ namespace EvteRio.Utils {
                     fTreeViewAssemblies.SelectedNode = tn;
                 }
                 catch {
-                    ManagerMessages.ShowError(this, "Invalid Assembly.");
+                    MessagesManager.ShowError(this, "Invalid Assembly.");
                 }
                 // Runs on both success and failure, so the Remove button matches the new count and
                 // selection.

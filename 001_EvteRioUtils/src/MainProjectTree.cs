@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.ConstrainedExecution;
 using System.Windows.Forms;
-using EvteRio.Utils.ManagerManual;
 
 namespace EvteRio.Utils
 {

@@ -19,7 +19,7 @@ namespace EvteRio.Utils
     //    ManagerTreeViewDragAndDrop.CanDropTo += new ManagerTreeViewDragAndDropCanDropToEventHandler(DragAndDropCanDropTo);
     //
 
-    internal class ManagerTreeViewDragAndDrop
+    internal class TreeViewDragAndDropManager
     {
         /// <summary>
         /// All drag state is static, so every TreeView passed to Init shares these handlers and one

@@ -253,7 +253,7 @@ namespace EvteRio.Utils
             // node that was current on the first click.
             if (fFormSelectException == null)
             {
-                fFormSelectException = new SelectMember("Select Exception", fProjectNode.Project.Assemblies, new DelegateFilterMember(FilterException), CanSelectException, SelectMember.TemplateKind.Type);
+                fFormSelectException = new SelectMember("Select Exception", fProjectNode.Project.Assemblies, new DelegateFilterMember(FilterException), CanSelectException, 1);
 			}
 
 			if (fFormSelectException.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
@@ -446,7 +446,7 @@ namespace EvteRio.Utils
             // node that was current on the first click.
             if (fFormSelectSeeAlso == null)
             {
-                fFormSelectSeeAlso = new SelectMember("Select ProjectNode", fProjectNode.Project.Assemblies, null, CanSelectSeeAlso, SelectMember.TemplateKind.Any);
+                fFormSelectSeeAlso = new SelectMember("Select ProjectNode", fProjectNode.Project.Assemblies, null, CanSelectSeeAlso, 2);
 			}
 
 			if (fFormSelectSeeAlso.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)

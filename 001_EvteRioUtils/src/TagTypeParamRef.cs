@@ -26,7 +26,7 @@ namespace EvteRio.Utils {
         string ITag.ToString() {
             string name = TypeParamsList.SelectedItem as string;
             if(name != null)
-                return string.Format(cFormat, name);
+                return string.Format(Format, name);
             
             return string.Empty;
         }
@@ -39,7 +39,7 @@ namespace EvteRio.Utils {
             if(member == null)
                 throw new ArgumentNullException();
 
-            string[] textParams = member.TypeParams;
+            string[] textParams = GetParams(member);
 
             // BeginUpdate/EndUpdate suppresses repainting while the items are replaced. The
             // finally block makes sure drawing resumes even if AddRange throws.
@@ -89,8 +89,16 @@ namespace EvteRio.Utils {
             get { return TypeParamsList.SelectedIndex >= 0; }
         }
 
-        public string Name {
+        public virtual string Name {
             get { return cName; }
+        }
+
+        protected virtual string[] GetParams(IProjectNode member) {
+            return member.TypeParams;
+        }
+
+        protected virtual string Format {
+            get { return cFormat; }
         }
 
         /// <summary>
