@@ -23,7 +23,8 @@ namespace EvteRio.Utils
         return basePath;
       }
 
-      return Path.GetFullPath(Path.Combine(basePath, relativePath));
+      // Project files keep Windows separators; they are read as this platform's separator.
+      return Path.GetFullPath(Path.Combine(basePath, relativePath.Replace('\\', Path.DirectorySeparatorChar)));
     }
 
     public static string GetRelativePath(string basePath, string absolutePath)
