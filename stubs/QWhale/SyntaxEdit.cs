@@ -21,6 +21,7 @@ namespace QWhale.Editor
 		private readonly SyntaxEditSelection fSelection;
 		private readonly SyntaxEditOutlining fOutlining = new SyntaxEditOutlining();
 		private readonly SyntaxEditSpelling fSpelling = new SyntaxEditSpelling();
+		private bool fActive;
 
 		public SyntaxEdit()
 		{
@@ -38,6 +39,27 @@ namespace QWhale.Editor
 		{
 			get { return base.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"); }
 			set { base.Text = value; }
+		}
+
+		/// <summary>
+		/// The editor counts as focused while it is the active control of its form, so also while
+		/// a dialog opened from it is shown and right after that dialog closes.
+		/// </summary>
+		public new bool Focused
+		{
+			get { return base.Focused || fActive; }
+		}
+
+		protected override void OnEnter(EventArgs e)
+		{
+			fActive = true;
+			base.OnEnter(e);
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			fActive = false;
+			base.OnLeave(e);
 		}
 
 		public object Lexer { get; set; }
