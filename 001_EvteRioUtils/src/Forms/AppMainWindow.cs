@@ -2468,7 +2468,7 @@ namespace EvteRio.Utils.Forms
 			// Start PDF manual.
 			string manPath = Path.Combine(
 				Application.StartupPath,
-				"[ProductDocumentation]\\DocMounter Manual.pdf");
+				"[ProductDocumentation]\\DocMounter Manual.pdf".Replace('\\', Path.DirectorySeparatorChar));
 			if (!File.Exists(manPath))
 			{
 				MessagesManager.ShowError(this, "The DocMounter manual file is absent.");
