@@ -339,8 +339,9 @@ namespace SandCastleHelpBuilder
                 }
 
                 // This is reached only when compilation succeeded. On a failed compile the
-                // exception skips the release.
-                Marshal.ReleaseComObject(hxcompiler);
+                // exception skips the release. Only a COM object is released.
+                if (Marshal.IsComObject(hxcompiler))
+                    Marshal.ReleaseComObject(hxcompiler);
             }
             catch (BuildStoppedException)
             {
@@ -362,7 +363,8 @@ namespace SandCastleHelpBuilder
                 // Creating the COM class fails when HxComp is not registered, so the creation
                 // alone serves as the install check.
                 HxCompClass hxcompiler = new HxCompClass();
-                Marshal.ReleaseComObject(hxcompiler);
+                if (Marshal.IsComObject(hxcompiler))
+                    Marshal.ReleaseComObject(hxcompiler);
             }
             catch
             {
@@ -787,7 +789,7 @@ namespace SandCastleHelpBuilder
             AdjustSandCastleConfigFile(sandCastleConceptualTopicsConfigFilePath, sandCastleConceptualTopicsCommentsDirectory, docSetList);
             
             //adjust feedback stuff
-            string feedbackContentFilePath = Path.Combine(mainBuildTempDirectory, SandCastleSourceFilesConstants.cFeedbackContentsRelativePath);
+            string feedbackContentFilePath = Path.Combine(mainBuildTempDirectory, SandCastleSourceFilesConstants.cFeedbackContentsRelativePath.Replace('\\', Path.DirectorySeparatorChar));
             AdjustSandCastleFeedbackContentFile(feedbackContentFilePath, feedbackEmail, productName, company, docVersion);
 
             //adjust running header text
@@ -1071,10 +1073,11 @@ namespace SandCastleHelpBuilder
         public string SandcastleToolPath
         {
             get { 
-                // The value is read from the machine environment on every access. User-level or
-                // process-level DXROOT values are ignored. An unset variable gives null, and
-                // Path.Combine then throws.
-                return System.Environment.GetEnvironmentVariable(ExternalToolsConstants.cSandCastleToolSystemVar, EnvironmentVariableTarget.Machine);
+                // The value is read from the machine environment on every access, and from the
+                // process environment where the machine has none (as on Mono on Linux). An unset
+                // variable gives null, and Path.Combine then throws.
+                return System.Environment.GetEnvironmentVariable(ExternalToolsConstants.cSandCastleToolSystemVar, EnvironmentVariableTarget.Machine)
+                    ?? System.Environment.GetEnvironmentVariable(ExternalToolsConstants.cSandCastleToolSystemVar);
             }
         }
 

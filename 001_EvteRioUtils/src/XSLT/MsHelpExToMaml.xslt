@@ -11,18 +11,20 @@
   <xsl:output method="xml" indent="yes" encoding="utf-8"/>
 
   <xsl:template match="/topic">
-    <topic id="{@id}" revisionNumber="{@revisionNumber}">
+    <xsl:element name="topic" namespace="">
+      <xsl:attribute name="id"><xsl:value-of select="@id"/></xsl:attribute>
+      <xsl:attribute name="revisionNumber"><xsl:value-of select="@revisionNumber"/></xsl:attribute>
       <developerConceptualDocument>
         <xsl:variable name="text" select="developerConceptualDocument/node()[not(self::title)]"/>
         <introduction>
           <xsl:apply-templates select="$text[not(self::section or self::relatedTopics or self::para[section or relatedTopics])]"/>
         </introduction>
-        <xsl:apply-templates select="$text//section"/>
+        <xsl:apply-templates select="$text/descendant-or-self::section"/>
         <relatedTopics>
-          <xsl:apply-templates select="$text//relatedTopics/node()"/>
+          <xsl:apply-templates select="$text/descendant-or-self::relatedTopics/node()"/>
         </relatedTopics>
       </developerConceptualDocument>
-    </topic>
+    </xsl:element>
   </xsl:template>
 
   <!-- Loose text is put into a paragraph. -->
