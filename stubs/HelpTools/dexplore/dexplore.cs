@@ -38,7 +38,7 @@ static class DExplore
 		TreeView tree = new TreeView();
 		tree.Dock = DockStyle.Left;
 		tree.Width = 300;
-		AddNodes(tree.Nodes, toc.DocumentElement);
+		AddNodes(tree.Nodes, toc.DocumentElement, pages);
 		tree.ExpandAll();
 		TextBox text = new TextBox();
 		text.Dock = DockStyle.Fill;
@@ -60,15 +60,21 @@ static class DExplore
 		return 0;
 	}
 
-	static void AddNodes(TreeNodeCollection nodes, XmlNode parent)
+	/// <summary>
+	/// A node without a title shows the title of its page.
+	/// </summary>
+	static void AddNodes(TreeNodeCollection nodes, XmlNode parent, Dictionary<string, string> pages)
 	{
 		foreach (XmlElement item in parent.SelectNodes("HelpTOCNode"))
 		{
 			string url = item.GetAttribute("Url");
 			string title = item.GetAttribute("Title");
-			TreeNode node = nodes.Add(title.Length > 0 ? title : Path.GetFileNameWithoutExtension(url));
+			string page;
+			if (title.Length == 0 && pages.TryGetValue(url.Replace('\\', '/'), out page))
+				title = Regex.Match(page, "<title>(.*?)</title>", RegexOptions.Singleline).Groups[1].Value;
+			TreeNode node = nodes.Add(title);
 			node.Tag = url;
-			AddNodes(node.Nodes, item);
+			AddNodes(node.Nodes, item, pages);
 		}
 	}
 
