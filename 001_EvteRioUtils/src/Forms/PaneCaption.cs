@@ -10,21 +10,20 @@ namespace EvteRio.Utils.Forms
 	internal class PaneCaption : UserControl
 	{
 		private Label fLabelCaption;
-		private Button fButtonClose;
+		private Label fButtonClose;
 
 		public event EventHandler CloseButtonClick;
 
 		public PaneCaption()
 		{
-			fButtonClose = new Button();
+			fButtonClose = new Label();
 			fButtonClose.Dock = DockStyle.Right;
-			fButtonClose.FlatStyle = FlatStyle.Flat;
-			fButtonClose.FlatAppearance.BorderSize = 0;
-			fButtonClose.Font = new Font("Tahoma", 7F, FontStyle.Bold);
+			fButtonClose.Cursor = Cursors.Hand;
+			fButtonClose.Font = new Font("Tahoma", 8.25F, FontStyle.Bold);
 			fButtonClose.ForeColor = SystemColors.HighlightText;
 			fButtonClose.Text = "x";
-			fButtonClose.Width = 18;
-			fButtonClose.TabStop = false;
+			fButtonClose.TextAlign = ContentAlignment.MiddleCenter;
+			fButtonClose.Width = 16;
 			fButtonClose.Click += new EventHandler(fButtonClose_Click);
 
 			fLabelCaption = new Label();
