@@ -14,6 +14,7 @@ namespace EvteRio.Utils.Forms
         private DelegateAcceptBtnEnabled fAcceptBtnEnabled;
         private Assembly[] fAssemblies;
         private int fMaxLevel;
+        private TreeNode fSelectedNode;
         private DelegateFilterMember fDelegateFilterMember;
 
         private void InitializeComponent()
@@ -149,6 +150,8 @@ namespace EvteRio.Utils.Forms
         }
         private void fTreeViewMembers_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            // Kept here, as Mono clears the tree's selection when the dialog closes.
+            fSelectedNode = e.Node;
             if (fAcceptBtnEnabled != null)
             {
                 fButtonOK.Enabled =
@@ -171,7 +174,7 @@ namespace EvteRio.Utils.Forms
             get
             {
                 TreeNodeReflectionMember node =
-                fTreeViewMembers.SelectedNode as TreeNodeReflectionMember;
+                fSelectedNode as TreeNodeReflectionMember;
                 if (node == null)
                 {
                     return false;
@@ -184,7 +187,7 @@ namespace EvteRio.Utils.Forms
             get
             {
                 TreeNodeReflectionMember node =
-                fTreeViewMembers.SelectedNode as TreeNodeReflectionMember;
+                fSelectedNode as TreeNodeReflectionMember;
                 if (node == null || node.IsMember == false)
                 {
                     return null;
@@ -197,7 +200,7 @@ namespace EvteRio.Utils.Forms
             get
             {
                 TreeNodeReflectionMember node =
-                fTreeViewMembers.SelectedNode as TreeNodeReflectionMember;
+                fSelectedNode as TreeNodeReflectionMember;
                 if (node == null)
                 {
                     return false;
@@ -210,7 +213,7 @@ namespace EvteRio.Utils.Forms
             get
             {
                 TreeNodeReflectionMember node =
-                fTreeViewMembers.SelectedNode as TreeNodeReflectionMember;
+                fSelectedNode as TreeNodeReflectionMember;
                 if (node == null || node.IsNamespace == false)
                 {
                     return null;
