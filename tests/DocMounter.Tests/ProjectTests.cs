@@ -1,5 +1,7 @@
+using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using EvteRio.Utils;
 using Xunit;
 
@@ -29,6 +31,97 @@ namespace DocMounter.Tests
 			IProjectNode loadedOuter = TestSupport.Child(loaded, "Outer");
 			Assert.Equal("Inner", loadedOuter.ProjectNodes.Single().DisplayName);
 			Assert.Contains(loadedCircle.ProjectNodes, n => n.DisplayName.StartsWith("Scale"));
+		}
+
+		private static string[] TopicNames(IProjectNode parent)
+		{
+			return parent.ProjectNodes.Where(n => n.Type == ProjectNodeTypes.ConceptualTopic).Select(n => n.DisplayName).ToArray();
+		}
+
+		[Fact]
+		public void ConceptualTopicsMoveBeforeAfterAndInsideButNeverIntoThemselves()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			IProjectNode root = project;
+			IProjectNode a = project.CreateProjectNode(ProjectNodeTypes.ConceptualTopic, "A");
+			IProjectNode b = project.CreateProjectNode(ProjectNodeTypes.ConceptualTopic, "B");
+			IProjectNode c = project.CreateProjectNode(ProjectNodeTypes.ConceptualTopic, "C");
+			root.AddSubProjectNode(a);
+			root.AddSubProjectNode(b);
+			root.AddSubProjectNode(c);
+
+			c.PlaceBefore(a, null);
+			Assert.Equal(new[] { "C", "A", "B" }, TopicNames(project));
+			c.PlaceAfter(b, null);
+			Assert.Equal(new[] { "A", "B", "C" }, TopicNames(project));
+
+			c.Remove();
+			a.AddSubProjectNode(c);
+			Assert.Equal(new[] { "A", "B" }, TopicNames(project));
+			IProjectNode inner = a.ProjectNodes.Single();
+			Assert.False(a.CanPlaceBefore(inner, null));
+			Assert.False(a.CanPlaceAfter(a, null));
+			Assert.True(inner.CanPlaceBefore(b, a));
+			Assert.False(a.CanPlaceBefore(project.ProjectNodes.First(n => n.Type == ProjectNodeTypes.Namespace), null));
+
+			inner.SetName("Renamed");
+			inner.SetTopicId("my-id");
+			project.Save();
+			Project loaded = Project.Load(project.FullPathFileName, null);
+			ProjectNodeConceptualTopic loadedInner = (ProjectNodeConceptualTopic)TestSupport.Child(loaded, "A").ProjectNodes.Single();
+			Assert.Equal("Renamed", loadedInner.DisplayName);
+			Assert.Equal("my-id", loadedInner.Id);
+			Assert.True(loadedInner.CanRemove && loadedInner.CanMove && !loadedInner.IsObsolete);
+		}
+
+		private static string CompileLibrary(string dir, string source)
+		{
+			Directory.CreateDirectory(dir);
+			CompilerParameters parameters = new CompilerParameters();
+			parameters.OutputAssembly = Path.Combine(dir, "Shop.dll");
+			CompilerResults results = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters, source);
+			Assert.Empty(results.Errors);
+			return parameters.OutputAssembly;
+		}
+
+		[Fact]
+		public void MembersTheRebuiltAssemblyNoLongerHasAreObsoleteAndRemovable()
+		{
+			string dir = TestSupport.NewTempDir();
+			string v1 = CompileLibrary(Path.Combine(dir, "v1"), "namespace Shop { public class Cart { public int Count; public void Clear() {} } }");
+			Project project = new Project(new[] { v1 });
+			project.FullPathFileName = Path.Combine(dir, "shop.dmproj");
+			project.Save();
+			string v2 = CompileLibrary(Path.Combine(dir, "v2"), "namespace Shop { public class Cart { public int Count; } }");
+			XmlDocument file = new XmlDocument();
+			file.Load(project.FullPathFileName);
+			file.SelectSingleNode("//LibPath").InnerText = v2;
+			file.Save(project.FullPathFileName);
+
+			Project rebuilt = Project.Load(project.FullPathFileName, null);
+			IProjectNode cart = TestSupport.Child(TestSupport.Child(rebuilt, "Shop"), "Cart");
+			IProjectNode clear = cart.ProjectNodes.First(n => n.DisplayName.StartsWith("Clear"));
+			IProjectNode count = TestSupport.Child(cart, "Count");
+			Assert.True(clear.IsObsolete);
+			Assert.True(clear.CanRemove);
+			Assert.False(count.IsObsolete);
+			Assert.False(count.CanRemove);
+			clear.Remove();
+			IProjectNode cartAfter = TestSupport.Child(TestSupport.Child(rebuilt, "Shop"), "Cart");
+			Assert.DoesNotContain(cartAfter.ProjectNodes, n => n.DisplayName.StartsWith("Clear"));
+		}
+
+		[Fact]
+		public void BlankPagesOfAMethodAreThoseItsEditorShows()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			ProjectNode scale = (ProjectNode)TestSupport.CircleNode(project).ProjectNodes.First(n => n.DisplayName.StartsWith("Scale"));
+			scale.Summary = "Scales.";
+			Assert.Equal(ProjectNodeEditorPages.Remarks | ProjectNodeEditorPages.Example | ProjectNodeEditorPages.SeeAlso | ProjectNodeEditorPages.Exceptions, scale.BlankProps);
+			ProjectNode ns = (ProjectNode)TestSupport.Child(project, "SampleLibrary");
+			Assert.Equal(ProjectNodeEditorPages.None, ns.BlankProps);
 		}
 	}
 }
