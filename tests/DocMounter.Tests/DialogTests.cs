@@ -1,0 +1,86 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvteRio.Utils;
+using EvteRio.Utils.Forms;
+using Xunit;
+
+namespace DocMounter.Tests
+{
+	public class DialogTests
+	{
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		[Fact]
+		public void MainWindowOpensTheProjectItIsGiven()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			using (AppMainWindow window = new AppMainWindow(project.FullPathFileName))
+			{
+				TreeView tree = Find<TreeView>(window, "fTreeView");
+				Assert.Equal("SampleLibrary", tree.Nodes.Cast<TreeNode>().Single().Text);
+				Assert.Contains("sample", window.Text);
+			}
+		}
+
+		[Fact]
+		public void ProjectPropertiesWriteBackOnOkOnlyAndNoteChangedLibraries()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			project.Title = "Old";
+
+			using (ProjectProperties cancelled = new ProjectProperties(project))
+			{
+				cancelled.Show();
+				Find<TextBox>(cancelled, "fTextBoxTitle").Text = "Ignored";
+				cancelled.DialogResult = DialogResult.Cancel;
+				cancelled.Close();
+			}
+			Assert.Equal("Old", project.Title);
+			Assert.False(project.NeedsReloading);
+
+			using (ProjectProperties form = new ProjectProperties(project))
+			{
+				form.Show();
+				Assert.Equal("Old", Find<TextBox>(form, "fTextBoxTitle").Text);
+				Find<TextBox>(form, "fTextBoxTitle").Text = "New Title";
+				Find<TextBox>(form, "fTextBoxCompany").Text = "Acme";
+				Find<TextBox>(form, "fTextBoxVersion").Text = "1.2.3";
+				Find<TextBox>(form, "fTextBoxMedia").Text = "media";
+				Find<TreeView>(form, "fTreeViewAssemblies").Nodes.Add(Path.Combine(dir, "Other.dll"));
+				form.DialogResult = DialogResult.OK;
+				form.Close();
+			}
+			Assert.Equal("New Title", project.Title);
+			Assert.Equal("Acme", project.Company);
+			Assert.Equal("1.2.3", project.Version);
+			Assert.Equal("media", project.DirMedia);
+			Assert.Equal(2, project.LibPaths.Length);
+			Assert.True(project.NeedsReloading);
+		}
+
+		[Fact]
+		public void ViewingTheHelpNeedsHxRegAndDExploreInTheOptionFolders()
+		{
+			SandCastleHelpBuilder.SandCastleHelpBuilder builder = new SandCastleHelpBuilder.SandCastleHelpBuilder();
+			string message;
+			builder.GlobalHxToolsPath = TestSupport.NewTempDir();
+			builder.GlobalDExplorePath = builder.GlobalHxToolsPath;
+			Assert.False(builder.CheckToolsToViewResult(out message));
+			Assert.Contains("HxReg.exe", message);
+
+			string tools = Path.GetFullPath(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "HelpTools", "bin"));
+			builder.GlobalHxToolsPath = tools;
+			Assert.False(builder.CheckToolsToViewResult(out message));
+			Assert.Contains("DExplore.exe", message);
+			builder.GlobalDExplorePath = tools;
+			Assert.True(builder.CheckToolsToViewResult(out message));
+			Assert.True(builder.CheckToolsToBuildHelp(out message));
+		}
+	}
+}
