@@ -2476,6 +2476,12 @@ namespace EvteRio.Utils.Forms
 			}
 			Process mantProc = new Process();
 			mantProc.StartInfo.FileName = manPath;
+			// Mono on Unix does not open a document through its association; xdg-open does.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				mantProc.StartInfo.FileName = "xdg-open";
+				mantProc.StartInfo.Arguments = "\"" + manPath + "\"";
+			}
 			// Starting a document path opens it with the associated viewer, since UseShellExecute
 			// defaults to true on .NET Framework.
 			mantProc.Start();
