@@ -150,7 +150,7 @@ namespace EvteRio.Utils {
             // 
             this.fLabelCompany.Location = new System.Drawing.Point(8, 10);
             this.fLabelCompany.Name = "fLabelCompany";
-            this.fLabelCompany.Size = new System.Drawing.Size(40, 16);
+            this.fLabelCompany.Size = new System.Drawing.Size(64, 16);
             this.fLabelCompany.TabIndex = 0;
             this.fLabelCompany.Text = "Company:";
             // 
@@ -179,9 +179,9 @@ namespace EvteRio.Utils {
             // fTextBoxCompany
             // 
             this.fTextBoxCompany.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right)));
-            this.fTextBoxCompany.Location = new System.Drawing.Point(48, 8);
+            this.fTextBoxCompany.Location = new System.Drawing.Point(72, 8);
             this.fTextBoxCompany.Name = "fTextBoxCompany";
-                        this.fTextBoxCompany.Size = new System.Drawing.Size(456, 21);
+                        this.fTextBoxCompany.Size = new System.Drawing.Size(432, 21);
             this.fTextBoxCompany.TabIndex = 1;
             // 
             // fGroupBoxOut
