@@ -14,6 +14,13 @@ namespace EvteRio.Utils
 			"\r\n" +
 			"</relatedTopics>\r\n";
 		private bool fTagIsValid;
+		private Label fControl;
+
+		public TagSectionSeeAlso()
+		{
+			fControl = new Label();
+			fControl.Text = "Inserts the See Also section; put the links to related topics inside it.";
+		}
 
 		string ITag.ToString()
 		{
@@ -46,11 +53,7 @@ namespace EvteRio.Utils
 			get
 			{
 				if (fTagIsValid)
-				{
-					Label label = new Label();
-					label.Text = "Inserts the See Also section; put the links to related topics inside it.";
-					return label;
-				}
+					return fControl;
 				return TagManager.GetNotSupportControl(
 					"This tag is valid for conceptual topics only.");
 			}
