@@ -516,12 +516,15 @@ namespace EvteRio.Utils
 		private void AppendNamespaces(XmlNode node, Assembly assembly)
 		{
 			Type[] types = assembly.GetTypes();
-			SortedList namespaceList = new SortedList();
-			XmlNode nodeNamespaces = CreateNodeNamespaces();
-			node.AppendChild(nodeNamespaces);
+			// All assemblies share one Namespaces node, created with the first of them.
+			XmlNode nodeNamespaces = FindNamespaces();
+			if (nodeNamespaces == null)
+			{
+				nodeNamespaces = CreateNodeNamespaces();
+				node.AppendChild(nodeNamespaces);
+			}
 			XmlNode nodeNamespace, nodeTypes;
 			string namespaceN;
-			int ind;
 			ExistingMember existingMemberNamespace;
 			foreach (Type type in types)
 			{
@@ -530,26 +533,24 @@ namespace EvteRio.Utils
 					namespaceN = DisplayLabelManager.GetLabel(type.Namespace);
 					// Namespaces are keyed by their display label, so all types whose namespace
 					// maps to the same label share one Namespace node, and each label is created
-					// once per assembly.
-					ind = namespaceList.IndexOfKey(namespaceN);
-					if (ind < 0)
+					// once per project, also when several assemblies share it.
+					nodeNamespace = FindNamespace(nodeNamespaces, type.Namespace);
+					if (nodeNamespace == null)
 					{
 						nodeNamespace = CreateNodeNamespace(namespaceN, fExistingMembers, out existingMemberNamespace);
 						nodeNamespaces.AppendChild(nodeNamespace);
-						namespaceList.Add(namespaceN, nodeNamespace);
 						nodeTypes = CreateNodeTypes();
 						nodeNamespace.AppendChild(nodeTypes);
 					}
 					else
 					{
-						nodeNamespace = namespaceList.GetByIndex(ind) as XmlNode;
 						// This relies on Types being the first child of a namespace node created
 						// above; nothing else is appended to it before it.
 						nodeTypes = nodeNamespace.FirstChild;
 						existingMemberNamespace = FindExistingMember(fExistingMembers, GetNameMember(nodeNamespace), ProjectNodeTypes.Namespace);
 					}
 					// The namespace's ExistingMember is looked up again by name, because the
-					// sorted list keeps only the XML node, not the ExistingMember created with it.
+					// document keeps only the XML node, not the ExistingMember created with it.
 					AppendType(nodeTypes, type, existingMemberNamespace.SubMembers);
 				} // if IncludeMember
 			}

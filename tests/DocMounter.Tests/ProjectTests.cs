@@ -75,11 +75,11 @@ namespace DocMounter.Tests
 			Assert.True(loadedInner.CanRemove && loadedInner.CanMove && !loadedInner.IsObsolete);
 		}
 
-		private static string CompileLibrary(string dir, string source)
+		private static string CompileLibrary(string dir, string source, string name = "Shop")
 		{
 			Directory.CreateDirectory(dir);
 			CompilerParameters parameters = new CompilerParameters();
-			parameters.OutputAssembly = Path.Combine(dir, "Shop.dll");
+			parameters.OutputAssembly = Path.Combine(dir, name + ".dll");
 			CompilerResults results = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters, source);
 			Assert.Empty(results.Errors);
 			return parameters.OutputAssembly;
@@ -110,6 +110,29 @@ namespace DocMounter.Tests
 			clear.Remove();
 			IProjectNode cartAfter = TestSupport.Child(TestSupport.Child(rebuilt, "Shop"), "Cart");
 			Assert.DoesNotContain(cartAfter.ProjectNodes, n => n.DisplayName.StartsWith("Clear"));
+		}
+
+		[Fact]
+		public void TwoAssembliesShareOneNamespacesElementAndEachNamespaceOnce()
+		{
+			string dir = TestSupport.NewTempDir();
+			string shop = CompileLibrary(dir, "namespace Shop { public class Cart {} }");
+			string geo = CompileLibrary(dir, "namespace Shop { public class Till {} } namespace Geo { public class Point {} }", "Geo");
+			Project project = new Project(new[] { shop, geo });
+			project.FullPathFileName = Path.Combine(dir, "two.dmproj");
+			((ProjectNode)TestSupport.Child(TestSupport.Child(project, "Geo"), "Point")).Summary = "A point.";
+			project.Save();
+			project.BuildXmlComplete(null, null);
+			XmlDocument xml = new XmlDocument();
+			xml.Load(Path.Combine(dir, project.OutDirXmlComplete, "Geo.xml"));
+			Assert.Equal("A point.", xml.SelectSingleNode("doc/members/member[@name='T:Geo.Point']/summary").InnerText.Trim());
+
+			XmlDocument file = new XmlDocument();
+			file.Load(project.FullPathFileName);
+			Assert.Equal(1, file.SelectNodes("DocMounterProject/Namespaces").Count);
+			Project loaded = Project.Load(project.FullPathFileName, null);
+			Assert.Equal(new[] { "Geo", "Shop" }, loaded.ProjectNodes.Select(n => n.DisplayName).OrderBy(n => n).ToArray());
+			Assert.Equal(new[] { "Cart", "Till" }, TestSupport.Child(loaded, "Shop").ProjectNodes.Select(n => n.DisplayName).OrderBy(n => n).ToArray());
 		}
 
 		[Fact]
