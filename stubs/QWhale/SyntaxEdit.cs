@@ -21,7 +21,6 @@ namespace QWhale.Editor
 		private readonly SyntaxEditSelection fSelection;
 		private readonly SyntaxEditOutlining fOutlining = new SyntaxEditOutlining();
 		private readonly SyntaxEditSpelling fSpelling = new SyntaxEditSpelling();
-		private bool fActive;
 
 		public SyntaxEdit()
 		{
@@ -43,23 +42,18 @@ namespace QWhale.Editor
 
 		/// <summary>
 		/// The editor counts as focused while it is the active control of its form, so also while
-		/// a dialog opened from it is shown and right after that dialog closes.
+		/// a dialog opened from it is shown and after that dialog closes, whatever Enter and Leave
+		/// events the platform raises meanwhile.
 		/// </summary>
 		public new bool Focused
 		{
-			get { return base.Focused || fActive; }
-		}
-
-		protected override void OnEnter(EventArgs e)
-		{
-			fActive = true;
-			base.OnEnter(e);
-		}
-
-		protected override void OnLeave(EventArgs e)
-		{
-			fActive = false;
-			base.OnLeave(e);
+			get
+			{
+				Control active = FindForm();
+				while (active is ContainerControl && ((ContainerControl)active).ActiveControl != null)
+					active = ((ContainerControl)active).ActiveControl;
+				return base.Focused || active == this;
+			}
 		}
 
 		public object Lexer { get; set; }
