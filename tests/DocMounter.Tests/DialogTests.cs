@@ -28,6 +28,27 @@ namespace DocMounter.Tests
 		}
 
 		[Fact]
+		public void PlaceChooseWaitsForThePickAndReturnsIt()
+		{
+			using (PlaceChoose form = new PlaceChoose("Walkthrough", "Reference", false, true, true))
+			using (Timer timer = new Timer())
+			{
+				bool waited = false;
+				timer.Interval = 500;
+				timer.Tick += delegate
+				{
+					timer.Stop();
+					waited = form.Visible && !form.Inside && !form.After;
+					Find<RadioButton>(form, "fRadioButtonInside").Checked = true;
+				};
+				timer.Start();
+				Assert.Equal(DialogResult.OK, form.ShowDialog());
+				Assert.True(waited);
+				Assert.True(form.Inside);
+			}
+		}
+
+		[Fact]
 		public void ProjectPropertiesWriteBackOnOkOnlyAndNoteChangedLibraries()
 		{
 			string dir;

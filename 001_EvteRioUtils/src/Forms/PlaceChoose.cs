@@ -124,6 +124,13 @@ namespace EvteRio.Utils.Forms
 		#region event handlers
 		private void FormPlaceChoose_Shown(object sender, EventArgs e)
 		{
+			// Mono raises Shown before the first radio button gets the focus, which checks it, so
+			// the work is done after the pending messages, once the form is shown and focused.
+			this.BeginInvoke(new MethodInvoker(this.ClearChecksAndMonitor));
+		}
+
+		private void ClearChecksAndMonitor()
+		{
 			// Any check set while the form was being shown is cleared first. Monitoring is turned
 			// on only afterwards, because clearing with monitoring on would close the dialog.
 			fRadioButtonBefore.Checked = false;
