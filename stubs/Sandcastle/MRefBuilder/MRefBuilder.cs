@@ -124,7 +124,7 @@ static class MRefBuilder
 
 	static string TypeName(Type type)
 	{
-		return (type.DeclaringType != null ? TypeName(type.DeclaringType) : type.Namespace) + "." + type.Name;
+		return (type.DeclaringType != null ? TypeName(type.DeclaringType) + "." : string.IsNullOrEmpty(type.Namespace) ? "" : type.Namespace + ".") + type.Name;
 	}
 
 	/// <summary>
