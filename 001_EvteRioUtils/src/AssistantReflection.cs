@@ -132,17 +132,22 @@ namespace EvteRio.Utils
 
 		public static MethodInfo GetPropertyMethod(PropertyInfo prop)
 		{
-			// Public accessors only; the getter is preferred, so a write-only property falls back
-			// to its setter. Null when neither accessor is public.
+			// Public accessors first; the getter is preferred, so a write-only property falls back
+			// to its setter. Then the non-public ones, so a protected property is found as a
+			// protected method is. Null only for a property with no accessor.
 			MethodInfo method = prop.GetGetMethod(false);
 			if(method == null)
 				method = prop.GetSetMethod(false);
+			if(method == null)
+				method = prop.GetGetMethod(true);
+			if(method == null)
+				method = prop.GetSetMethod(true);
 
 			return method;
 		}
 
 		/// <summary>
-		/// With no public accessor this returns an empty array rather than null.
+		/// With no accessor this returns an empty array rather than null.
 		/// </summary>
 		public static ParameterInfo[] GetParameters(PropertyInfo prop)
 		{
@@ -154,13 +159,18 @@ namespace EvteRio.Utils
 		}
 
 		/// <summary>
-		/// Public add accessor first, then remove; null when neither is public.
+		/// Public add accessor first, then remove, then the non-public ones, so a protected event
+		/// is found as a protected method is.
 		/// </summary>
 		public static MethodInfo GetEventMethod(EventInfo @event)
 		{
 			MethodInfo method = @event.GetAddMethod(false);
 			if(method == null)
 				method = @event.GetRemoveMethod(false);
+			if(method == null)
+				method = @event.GetAddMethod(true);
+			if(method == null)
+				method = @event.GetRemoveMethod(true);
 
 			return method;
 		}

@@ -169,10 +169,11 @@ namespace EvteRio.Utils
         #region Methods
         public void PopulateImageList()
         {
-            // Cleared first so that a blank path leaves an empty list rather than stale entries.
+            // Cleared first so that a blank path, or a folder not yet made, leaves an empty list
+            // rather than stale entries.
             fListViewFiles.Items.Clear();
 
-            if (string.IsNullOrWhiteSpace(fMediaFolderPath))
+            if (string.IsNullOrWhiteSpace(fMediaFolderPath) || !Directory.Exists(fMediaFolderPath))
             {
                 return;
             }
@@ -220,6 +221,8 @@ namespace EvteRio.Utils
                 {
                     fPictureBoxImage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
                 }
+                // The image shown before is released first, so its file is not kept locked.
+                ClearImage();
                 fPictureBoxImage.Image = image;
 
             }

@@ -291,8 +291,10 @@ namespace EvteRio.Utils
         {
           if (i != 0)
             stringBulder.Append(", ");
+          // FullName is null for a generic parameter type such as T or List<T>, which is then
+          // written by its name.
           if (writeTypes)
-            stringBulder.Append(@params[i].ParameterType.FullName);
+            stringBulder.Append(@params[i].ParameterType.FullName ?? @params[i].ParameterType.ToString());
           else
             stringBulder.Append(@params[i].Name);
         }

@@ -19,6 +19,7 @@ namespace EvteRio.Utils
 		private System.Windows.Forms.Button fButtonOK;
 		private MemberTypes fProjectMemberTypes;
 		private MemberTypes fSelectedMemberTypes;
+		private bool fPanelSelectMemberTypeHidden;
 
 		private void InitializeComponent()
 		{
@@ -238,7 +239,7 @@ namespace EvteRio.Utils
 				{
 					// Keeps each enum value whose bits are all contained in the allowed flags, so
 					// combined values are listed when all their parts are allowed.
-					if ((one | memberTypes) == one)
+					if ((one | memberTypes) == memberTypes)
 					{
 						fListBox.Items.Add(one);
 					}
@@ -256,12 +257,24 @@ namespace EvteRio.Utils
 			}
 
 			// With one choice or none the list is hidden and the form shrinks by the panel height;
-			// this can run more than once as the radio buttons change.
+			// this can run more than once as the radio buttons change, so the form shrinks only
+			// once and grows back when a later list has several choices.
 			if (fListBox.Items.Count <= 1)
 			{
-				fPanelSelectMemberType.Visible = false;
-				this.Height -= fPanelSelectMemberType.Height;
-				this.FormBorderStyle = FormBorderStyle.FixedDialog;
+				if (!fPanelSelectMemberTypeHidden)
+				{
+					fPanelSelectMemberType.Visible = false;
+					this.Height -= fPanelSelectMemberType.Height;
+					this.FormBorderStyle = FormBorderStyle.FixedDialog;
+					fPanelSelectMemberTypeHidden = true;
+				}
+			}
+			else if (fPanelSelectMemberTypeHidden)
+			{
+				fPanelSelectMemberType.Visible = true;
+				this.Height += fPanelSelectMemberType.Height;
+				this.FormBorderStyle = FormBorderStyle.Sizable;
+				fPanelSelectMemberTypeHidden = false;
 			}
 
 		}

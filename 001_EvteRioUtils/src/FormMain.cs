@@ -1358,8 +1358,8 @@ void ProjSave()
 	}
 
 /// <summary>
-/// This returns true only when the user chooses Cancel. If the user chooses No, changes are
-/// discarded; if Yes, the project is saved and false is returned.
+/// This returns true when the user chooses Cancel. If the user chooses No, changes are
+/// discarded; if Yes, the project is saved and false is returned, or true when it stays unsaved.
 /// </summary>
 bool ProjSaveIfNeed() // returns true if to cancel current task
 	{
@@ -1375,6 +1375,7 @@ bool ProjSaveIfNeed() // returns true if to cancel current task
 		else if (res == System.Windows.Forms.DialogResult.Yes)
 			{
 			ProjSave();
+			return fProj.Modified;
 			}		
 		}
 	return false;
@@ -2219,9 +2220,10 @@ void menuItemProjProps_Click(object sender, System.EventArgs e)
 	
 	if (fProj.NeedsReloading)
 		{
-		// Reloading with saveOld=true lets the user save pending edits first.
+		// The user may save pending edits first; a project never saved has no file to reload.
 		if (ManagerMessages.ShowQuestion(this, "The project needs to be reloaded in order to apply the changes. Reload the project?", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No) return;
-		ProjLoad(fProjPath, true);
+		if (ProjSaveIfNeed() || fProjPath == null) return;
+		ProjLoad(fProjPath, false);
 		}
 	}
 

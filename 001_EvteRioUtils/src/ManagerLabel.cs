@@ -232,9 +232,9 @@ namespace EvteRio.Utils
 					}
 					if(writeTypes)
 					{
-						// FullName can be null for generic parameter types, and then nothing is
-						// written for that parameter.
-						stringBulder.Append(parameters[i].ParameterType.FullName);
+						// FullName can be null for generic parameter types, which are then written
+						// by their name.
+						stringBulder.Append(parameters[i].ParameterType.FullName ?? parameters[i].ParameterType.ToString());
 					}
 					else
 					{
@@ -250,7 +250,11 @@ namespace EvteRio.Utils
 			if(member.ReflectedType != null)
 			{
 				// The namespace and its dot are cut from FullName, e.g. "A.B.Outer+Inner" gives
-				// "Outer+Inner."; this needs a type that has a namespace.
+				// "Outer+Inner."; a type in the global namespace keeps its FullName.
+				if(member.ReflectedType.Namespace == null)
+				{
+					return member.ReflectedType.FullName + ManagerLabel.cDelimiter;
+				}
 				return member.ReflectedType.FullName.Substring(member.ReflectedType.Namespace.Length + 1) + ManagerLabel.cDelimiter;
 			}
 			return string.Empty;

@@ -300,15 +300,15 @@ namespace EvteRio.Utils
 		private void AddNodeNamespace(string source)
 		{
 			TreeNodeReflectionMember node = new TreeNodeReflectionMember(source);
-			// With a maxLevel of zero no namespace node is added at all, so the tree stays empty;
-			// any value above zero gives each namespace a placeholder for lazy loading.
+			// With a maxLevel of zero the namespace node cannot be expanded; any value above zero
+			// gives each namespace a placeholder for lazy loading.
 			if (fMaxLevel > 0) {
 				node.Tag = null;
 				// An empty child only makes the plus sign appear; it is removed by Nodes.Clear
 				// when the node is first expanded and the real types are loaded.
 				node.Nodes.Add(String.Empty);
-				fTreeView.Nodes.Add(node);
 			}
+			fTreeView.Nodes.Add(node);
 		}
 		///	<summary>
 		///	Adds nodes of a namespace.

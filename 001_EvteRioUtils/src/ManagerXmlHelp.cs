@@ -404,6 +404,13 @@ namespace EvteRio.Utils
 				{
 					WriteText(writer, text.Substring(tagEnd + 1), true, ref paragraphWasNotFinished);
 				}
+				// A paragraph opened before a closing self-closing tag is ended here, when the
+				// caller asked to finish, so the caller's own end call closes its own element.
+				if (finishParagraphIfStarted && paragraphWasNotFinished)
+				{
+					writer.WriteEndElement();
+					paragraphWasNotFinished = false;
+				}
 			}
 			else
 			{

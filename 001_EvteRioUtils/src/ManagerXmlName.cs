@@ -195,8 +195,9 @@ namespace EvteRio.Utils
 			// "`1".
 			if (type.IsGenericParameter == true)
 				return "`" + type.GenericParameterPosition.ToString();
-			// Nested Types
-			string name = type.FullName;
+			// Nested Types. FullName is null for an open constructed type such as a list of T,
+			// which then goes by its namespace and name.
+			string name = type.FullName ?? (type.Namespace + "." + type.Name);
 			// Keeps everything up to and including the last dot and then appends the short name,
 			// so nested types read "Outer.Inner".
 			name = name.Replace("+", ".");
@@ -215,10 +216,10 @@ namespace EvteRio.Utils
 			}
 			// Array or Multidimensional Arrays
 			Type tt = type;
-			while (tt.HasElementType)
+			while (tt.HasElementType && !tt.IsArray)
 				tt = tt.GetElementType();
-			// Only after unwrapping element types; then each bracket and comma gets a "0:" lower
-			// bound, so "[,]" becomes "[0:,0:]".
+			// A by-ref or pointer is unwrapped down to the array; then each bracket and comma gets
+			// a "0:" lower bound, so "[,]" becomes "[0:,0:]".
 			if (tt.IsArray && tt.GetArrayRank() > 1)
 			{
 				name = name.Replace("[", "[0:"); name = name.Replace(",", ",0:");

@@ -1453,7 +1453,7 @@ namespace EvteRio.Utils
 			ExistingMember existingMemberNamespace;
 			if (nodeNamespaceN == null)
 			{
-				nodeNamespaceN = CreateNodeNamespace(@namespace, fExistingMembers, out existingMemberNamespace);
+				nodeNamespaceN = CreateNodeNamespace(DisplayLabelManager.GetLabel(@namespace), fExistingMembers, out existingMemberNamespace);
 				node.AppendChild(nodeNamespaceN);
 			}
 			else
@@ -1790,15 +1790,14 @@ namespace EvteRio.Utils
 
 		public void Save()
 		{
-			// Opening the writer truncates the existing project file before the document is
-			// written.
+			// Paths are rewritten relative to the project file before the writer truncates the
+			// existing file, so a path that cannot be made relative leaves the file as it was. The
+			// saved file can move along with its libraries; the in-memory document keeps the
+			// relative form afterwards.
+			SetRelativePaths();
 			StreamWriter writer = new StreamWriter(fFullPathFileName, false, Encoding.UTF8);
 			try
 			{
-				// Paths are rewritten relative to the project file just before writing, so the
-				// saved file can move along with its libraries; the in-memory document keeps the
-				// relative form afterwards.
-				SetRelativePaths();
 				fDoc.Save(writer);
 				// The flag is cleared only when the write succeeds; an exception leaves it set and
 				// still closes the file.

@@ -101,12 +101,16 @@ namespace EvteRio.Utils
 
 		public static MethodInfo GetPropertyMethod(PropertyInfo prop)
 		{
-			// Only public accessors are considered; a property with neither a public getter nor a
-			// public setter gives null, and the helpers below treat it as empty or not external.
+			// Public accessors are preferred, then the non-public ones, so a protected property is
+			// found as a protected method is; the access check then decides whether it is external.
 			MethodInfo mi = prop.GetGetMethod(false);
 
 			if (mi == null)
 				mi = prop.GetSetMethod(false);
+			if (mi == null)
+				mi = prop.GetGetMethod(true);
+			if (mi == null)
+				mi = prop.GetSetMethod(true);
 
 			return mi;
 		}
@@ -143,10 +147,15 @@ namespace EvteRio.Utils
 
 		public static MethodInfo GetEventMethod(EventInfo @event)
 		{
+			// As for properties, public accessors first, then the non-public ones.
 			MethodInfo mi = @event.GetAddMethod(false);
 
 			if (mi == null)
 				mi = @event.GetRemoveMethod(false);
+			if (mi == null)
+				mi = @event.GetAddMethod(true);
+			if (mi == null)
+				mi = @event.GetRemoveMethod(true);
 
 			return mi;
 		}

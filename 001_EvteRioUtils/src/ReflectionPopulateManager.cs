@@ -223,15 +223,15 @@ namespace EvteRio.Utils
     private void AddNodeNamespace(string @namespace)
     {
       System.Windows.Forms.TreeNode node = new TreeNodeReflectionMember(@namespace);
-      // Level 1 is the namespace level; with maxLevel 0 nothing is shown.
+      // Level 1 is the namespace level; with maxLevel 0 the namespaces cannot be expanded.
       if (fMaxLevel > 0)
       {
         // A null Tag plus one empty placeholder child makes the node show an expand sign;
         // BeforeExpand swaps the placeholder for the real children on first expansion.
         node.Tag = null;
         node.Nodes.Add(string.Empty);
-        this.fTreeView.Nodes.Add(node);
       }
+      this.fTreeView.Nodes.Add(node);
     }
 
     // Returns the node in treeView that belongs to the given type.

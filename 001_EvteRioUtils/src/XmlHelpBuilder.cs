@@ -913,9 +913,10 @@ namespace EvteRio.Utils {
 				if (info.MemberType == MemberTypes.Property) {
 					WriteStartProp(writer, info as PropertyInfo);
 				}
+				else if (info.MemberType == MemberTypes.Constructor) {
+					WriteStartConstructor(writer, info as ConstructorInfo);
+				}
 				else {
-					// Constructors also reach this branch. The as-cast to MethodInfo yields null
-					// for a ConstructorInfo.
 					WriteStartMethod(writer, info as MethodInfo);
 				}
 				memberStarted = true;

@@ -199,9 +199,11 @@ namespace EvteRio.Utils {
             if (type.IsGenericType)
             {
                 // The arity suffix is removed from the name and replaced by the argument list, so
-                // "List`1" of int becomes "System.Collections.Generic.List{System.Int32}".
+                // "List`1" of int becomes "System.Collections.Generic.List{System.Int32}". A type
+                // nested in a generic type counts as generic but has no suffix of its own.
                 nameEnd = type.Name.LastIndexOf(ConstsXmlHelp.cGenericTypeParameterPrexif);
-                return fullName + "." + type.Name.Substring(0, nameEnd) + GetGenericClosedConstructedTypeArgumentsString(type);
+                if (nameEnd >= 0)
+                    return fullName + "." + type.Name.Substring(0, nameEnd) + GetGenericClosedConstructedTypeArgumentsString(type);
             }
             return fullName + "." + type.Name;
         }

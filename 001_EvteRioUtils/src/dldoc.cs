@@ -134,8 +134,8 @@ namespace EvteRio.Utils
             get
             {
                 // Only the caption count decides validity; a header with no body rows still counts
-                // as valid.
-                return ( fControl.Captions.Length > 0 );
+                // as valid. Before the control exists there is no table, so the tag is not valid.
+                return ( fControl != null && fControl.Captions.Length > 0 );
             }
         }
 

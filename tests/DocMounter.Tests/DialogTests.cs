@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EvteRio.Utils;
 using EvteRio.Utils.Forms;
@@ -24,6 +26,66 @@ namespace DocMounter.Tests
 				TreeView tree = Find<TreeView>(window, "fTreeView");
 				Assert.Equal("SampleLibrary", tree.Nodes.Cast<TreeNode>().Single().Text);
 				Assert.Contains("sample", window.Text);
+			}
+		}
+
+		private static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		/// <summary>
+		/// Answers Yes to each message box or file dialog that opens over the main window; a file
+		/// dialog takes it as Cancel.
+		/// </summary>
+		private static Timer AnswerYesToEachDialog(Form main)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form != main && form.Modal)
+					{
+						form.DialogResult = DialogResult.Yes;
+						break;
+					}
+			};
+			timer.Start();
+			return timer;
+		}
+
+		[Fact]
+		public void MainWindowKeepsAProjectItCouldNotSaveAndDropsTheTreeOfAFailedOpen()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			using (AppMainWindow window = new AppMainWindow(project.FullPathFileName))
+			using (Timer timer = AnswerYesToEachDialog(window))
+			{
+				Project shown = (Project)typeof(AppMainWindow).GetField("fProject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+				((ProjectNode)TestSupport.CircleNode(shown)).Summary = "Changed.";
+				shown.FullPathFileName = Path.Combine(dir, "missing", "sample.dmproj");
+				Assert.False((bool)Call(window, "ProjSaveIfNeededWithUserConfirmation"));
+
+				Call(window, "ProjLoadFromFile", Path.Combine(dir, "SampleLibrary.xml"));
+				Assert.Empty(Find<TreeView>(window, "fTreeView").Nodes);
+			}
+		}
+
+		[Fact]
+		public void SelectDialogListsNamespacesAtLevelZeroAndClosesOnlyOnAnAcceptedNode()
+		{
+			string dir;
+			Project project = TestSupport.NewSavedProject(out dir);
+			using (SelectMember form = new SelectMember("Pick", project.Assemblies, null, node => node != null && node.IsMember, 0))
+			{
+				form.Show();
+				TreeView tree = Find<TreeView>(form, "fTreeViewMembers");
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "SampleLibrary");
+				Assert.False(Find<Button>(form, "fButtonOK").Enabled);
+				Call(form, "fTreeViewMembers_DoubleClick", tree, EventArgs.Empty);
+				Assert.Equal(DialogResult.None, form.DialogResult);
 			}
 		}
 

@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using EvteRio.Utils;
@@ -78,6 +81,32 @@ namespace DocMounter.Tests
 			code.Control.Text = "int x = 1;";
 			Assert.True(code.IsValid);
 			Assert.Equal("<code>int x = 1;</code>\r\n", code.ToString());
+
+			Assert.False(((ITag)new TagMultiColTable()).IsValid);
+		}
+
+		[Fact]
+		public void ImageTagListsTheMediaFolderAndReleasesEachImageItReplaces()
+		{
+			string dir = TestSupport.NewTempDir();
+			Assert.False(((ITag)new TagImage(Path.Combine(dir, "not made yet"))).IsValid);
+			foreach (string name in new[] { "a.png", "b.png" })
+				using (Bitmap bitmap = new Bitmap(4, 4))
+					bitmap.Save(Path.Combine(dir, name), ImageFormat.Png);
+
+			using (Form form = new Form())
+			{
+				ControlTagImage control = new ControlTagImage(dir);
+				form.Controls.Add(control);
+				form.Show();
+				ListView files = (ListView)control.Controls.Find("fListViewFiles", true).Single();
+				PictureBox preview = (PictureBox)control.Controls.Find("fPictureBoxImage", true).Single();
+				files.Items[0].Selected = true;
+				Image first = preview.Image;
+				files.Items[1].Selected = true;
+				Assert.NotSame(first, preview.Image);
+				Assert.Throws<ArgumentException>(() => first.Width);
+			}
 		}
 	}
 }

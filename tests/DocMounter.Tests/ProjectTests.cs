@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -75,25 +74,15 @@ namespace DocMounter.Tests
 			Assert.True(loadedInner.CanRemove && loadedInner.CanMove && !loadedInner.IsObsolete);
 		}
 
-		private static string CompileLibrary(string dir, string source, string name = "Shop")
-		{
-			Directory.CreateDirectory(dir);
-			CompilerParameters parameters = new CompilerParameters();
-			parameters.OutputAssembly = Path.Combine(dir, name + ".dll");
-			CompilerResults results = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters, source);
-			Assert.Empty(results.Errors);
-			return parameters.OutputAssembly;
-		}
-
 		[Fact]
 		public void MembersTheRebuiltAssemblyNoLongerHasAreObsoleteAndRemovable()
 		{
 			string dir = TestSupport.NewTempDir();
-			string v1 = CompileLibrary(Path.Combine(dir, "v1"), "namespace Shop { public class Cart { public int Count; public void Clear() {} } }");
+			string v1 = TestSupport.CompileLibrary(Path.Combine(dir, "v1"), "namespace Shop { public class Cart { public int Count; public void Clear() {} } }");
 			Project project = new Project(new[] { v1 });
 			project.FullPathFileName = Path.Combine(dir, "shop.dmproj");
 			project.Save();
-			string v2 = CompileLibrary(Path.Combine(dir, "v2"), "namespace Shop { public class Cart { public int Count; } }");
+			string v2 = TestSupport.CompileLibrary(Path.Combine(dir, "v2"), "namespace Shop { public class Cart { public int Count; } } public class Loose {} public class Other {}");
 			XmlDocument file = new XmlDocument();
 			file.Load(project.FullPathFileName);
 			file.SelectSingleNode("//LibPath").InnerText = v2;
@@ -110,14 +99,17 @@ namespace DocMounter.Tests
 			clear.Remove();
 			IProjectNode cartAfter = TestSupport.Child(TestSupport.Child(rebuilt, "Shop"), "Cart");
 			Assert.DoesNotContain(cartAfter.ProjectNodes, n => n.DisplayName.StartsWith("Clear"));
+			// Types new to the global namespace share one namespace node.
+			IProjectNode global = rebuilt.ProjectNodes.Single(n => n.DisplayName == "-");
+			Assert.Equal(new[] { "Loose", "Other" }, global.ProjectNodes.Select(n => n.DisplayName).OrderBy(n => n).ToArray());
 		}
 
 		[Fact]
 		public void TwoAssembliesShareOneNamespacesElementAndEachNamespaceOnce()
 		{
 			string dir = TestSupport.NewTempDir();
-			string shop = CompileLibrary(dir, "namespace Shop { public class Cart {} }");
-			string geo = CompileLibrary(dir, "namespace Shop { public class Till {} } namespace Geo { public class Point {} }", "Geo");
+			string shop = TestSupport.CompileLibrary(dir, "namespace Shop { public class Cart {} }");
+			string geo = TestSupport.CompileLibrary(dir, "namespace Shop { public class Till {} } namespace Geo { public class Point {} }", "Geo");
 			Project project = new Project(new[] { shop, geo });
 			project.FullPathFileName = Path.Combine(dir, "two.dmproj");
 			((ProjectNode)TestSupport.Child(TestSupport.Child(project, "Geo"), "Point")).Summary = "A point.";

@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
 using EvteRio.Utils;
@@ -38,6 +39,16 @@ namespace DocMounter.Tests
 			project.FullPathFileName = Path.Combine(dir, "sample.dmproj");
 			project.Save();
 			return project;
+		}
+
+		public static string CompileLibrary(string dir, string source, string name = "Shop")
+		{
+			Directory.CreateDirectory(dir);
+			CompilerParameters parameters = new CompilerParameters();
+			parameters.OutputAssembly = Path.Combine(dir, name + ".dll");
+			CompilerResults results = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters, source);
+			Xunit.Assert.Empty(results.Errors);
+			return parameters.OutputAssembly;
 		}
 
 		public static IProjectNode Child(IProjectNode parent, string displayName)

@@ -36,6 +36,36 @@ namespace DocMounter.Tests
 		}
 
 		[Fact]
+		public void CompleteXmlNamesProtectedGenericNestedAndConstructorMembers()
+		{
+			string dir = TestSupport.NewTempDir();
+			string lib = TestSupport.CompileLibrary(dir, "namespace Shop { public class Cart { public Cart() {} protected int Secret { get { return 1; } }"
+				+ " protected event System.EventHandler Poked { add {} remove {} } public void Put<T>(T item) {} public void Put<T>(System.Collections.Generic.List<T> items) {}"
+				+ " public void Take(Box<int>.Lid lid) {} } public class Box<T> { public class Lid {} } }");
+			Project project = new Project(new[] { lib });
+			project.FullPathFileName = Path.Combine(dir, "shop.dmproj");
+			IProjectNode cart = TestSupport.Child(TestSupport.Child(project, "Shop"), "Cart");
+			((ProjectNode)TestSupport.Child(cart, "Secret")).Summary = "Hidden.";
+			((ProjectNode)TestSupport.Child(cart, "Poked")).Summary = "Poked.";
+			((ProjectNode)TestSupport.Child(cart, "Put(item)")).Summary = "One.";
+			((ProjectNode)TestSupport.Child(cart, "Put(items)")).Summary = "Many.";
+			((ProjectNode)TestSupport.Child(cart, "Take(lid)")).Summary = "Takes.";
+			((ProjectNode)TestSupport.Child(cart, ".ctor")).AppendException(typeof(System.ArgumentException));
+			project.Save();
+
+			project.BuildXmlComplete(null, null);
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(dir, project.OutDirXmlComplete, "Shop.xml"));
+			string members = "doc/members/member[@name='";
+			Assert.Equal("Hidden.", doc.SelectSingleNode(members + "P:Shop.Cart.Secret']/summary").InnerText.Trim());
+			Assert.Equal("Poked.", doc.SelectSingleNode(members + "E:Shop.Cart.Poked']/summary").InnerText.Trim());
+			Assert.Equal("One.", doc.SelectSingleNode(members + "M:Shop.Cart.Put``1(``0)']/summary").InnerText.Trim());
+			Assert.Equal("Many.", doc.SelectSingleNode(members + "M:Shop.Cart.Put``1(System.Collections.Generic.List{``0})']/summary").InnerText.Trim());
+			Assert.Equal("Takes.", doc.SelectSingleNode("doc/members/member[starts-with(@name, 'M:Shop.Cart.Take(')]/summary").InnerText.Trim());
+			Assert.NotNull(doc.SelectSingleNode(members + "M:Shop.Cart.#ctor']/exception[@cref='T:System.ArgumentException']"));
+		}
+
+		[Fact]
 		public void SummariesXmlHoldsOnlySummariesAndStopEndsTheBuild()
 		{
 			string dir;

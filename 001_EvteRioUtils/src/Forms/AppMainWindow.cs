@@ -1283,6 +1283,8 @@ namespace EvteRio.Utils.Forms
 			{
 				fProject = null;
 				EvteRio.Utils.Forms.InsertTag.CurrentProject = null;
+				// As in ProjNew, the tree is cleared so no nodes of the previous project remain.
+				fTreeView.Nodes.Clear();
 				MessagesManager.ShowError(this, "Unable to load project:\n\r" + ex.Message);
 			}
 			Cursor.Current = cursor;
@@ -1349,13 +1351,14 @@ namespace EvteRio.Utils.Forms
 			{
 				DialogResult dialogRes = MessagesManager.ShowQuestion(this, "Save changes to the project?", MessageBoxButtons.YesNoCancel);
 				// Cancel returns false so the caller stops. No discards nothing but skips saving
-				// and lets the caller continue.
+				// and lets the caller continue. Yes lets it continue only once the project is saved.
 				if (dialogRes == DialogResult.Cancel)
 					return false;
 
 				if (dialogRes == DialogResult.Yes)
 				{
 					this.ProjSaveInAnyCase();
+					return !fProject.Modified;
 				}
 			}
 
@@ -1675,7 +1678,8 @@ namespace EvteRio.Utils.Forms
 					{
 						return;
 					}
-					if (!ProjSaveIfNeededWithUserConfirmation())
+					// A project never saved to a file has nothing to reload from, so it stays as it is.
+					if (!ProjSaveIfNeededWithUserConfirmation() || !this.fProject.IsSavedToFile)
 					{
 						return;
 					}

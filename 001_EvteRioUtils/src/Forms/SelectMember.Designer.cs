@@ -167,7 +167,11 @@ namespace EvteRio.Utils.Forms
         }
         private void fTreeViewMembers_DoubleClick(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
+            // Only a node that OK accepts closes the dialog.
+            if (fButtonOK.Enabled)
+            {
+                DialogResult = DialogResult.OK;
+            }
         }
         public bool IsMember
         {
