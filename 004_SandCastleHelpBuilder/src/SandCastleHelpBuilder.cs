@@ -329,6 +329,9 @@ namespace SandCastleHelpBuilder
                     {
                         hxcompiler.UnadviseCompilerMessageCallback(nCookie);
                     }
+                    // Released whether or not compiling succeeded. Only a COM object is released.
+                    if (Marshal.IsComObject(hxcompiler))
+                        Marshal.ReleaseComObject(hxcompiler);
                 }
 
                 // Compile errors reach only the callback and do not throw, so failure is checked
@@ -337,11 +340,6 @@ namespace SandCastleHelpBuilder
                 {
                     throw new Exception(callback.ErrorMessage);
                 }
-
-                // This is reached only when compilation succeeded. On a failed compile the
-                // exception skips the release. Only a COM object is released.
-                if (Marshal.IsComObject(hxcompiler))
-                    Marshal.ReleaseComObject(hxcompiler);
             }
             catch (BuildStoppedException)
             {
@@ -485,7 +483,7 @@ namespace SandCastleHelpBuilder
             foreach (ConceptualTopic conceptualTopic in conceptualTopics)
             {
                 string compFilePath = Path.Combine(sandCastleConceptualTopicsCompanionFilesDirectory, string.Format(XmlCompanionFileConstants.cFileNameFormatString, conceptualTopic.TopicId));
-                using (StreamWriter writer = new StreamWriter(compFilePath, false, Encoding.Default))
+                using (StreamWriter writer = new StreamWriter(compFilePath, false, Encoding.UTF8))
                 {
                     // Only the title is escaped. TopicId goes into the XML unchanged, so it must
                     // not contain markup characters.
@@ -890,22 +888,23 @@ namespace SandCastleHelpBuilder
             doc.Load(filePath);
             XmlNode rootNode = doc.SelectSingleNode(MSHelp2HxFFileConstants.cFileListNodeXPath);
 
-            StreamReader sr = File.OpenText(sandCastleSeedFilePath);
-            string input = sr.ReadLine();
-            while (input != null)
+            using (StreamReader sr = File.OpenText(sandCastleSeedFilePath))
             {
-                string[] tokens = input.Split('/');
-                string subDirectory = tokens[0];
-                DirectoryInfo dirInfo = new DirectoryInfo(Path.Combine(sandCastleOutputDirectory, subDirectory));
-                FileInfo[] filesInfos = dirInfo.GetFiles(tokens[1]);
-                foreach (FileInfo fileInfo in filesInfos)
+                string input = sr.ReadLine();
+                while (input != null)
                 {
-                    AddFileReferenceToMsHelp2HxFFileDoc(Path.Combine(subDirectory, fileInfo.Name), doc, rootNode);
-                }
+                    string[] tokens = input.Split('/');
+                    string subDirectory = tokens[0];
+                    DirectoryInfo dirInfo = new DirectoryInfo(Path.Combine(sandCastleOutputDirectory, subDirectory));
+                    FileInfo[] filesInfos = dirInfo.GetFiles(tokens[1]);
+                    foreach (FileInfo fileInfo in filesInfos)
+                    {
+                        AddFileReferenceToMsHelp2HxFFileDoc(Path.Combine(subDirectory, fileInfo.Name), doc, rootNode);
+                    }
 
-                input = sr.ReadLine();
+                    input = sr.ReadLine();
+                }
             }
-            sr.Close();
 
 
             //write all html files
@@ -956,8 +955,10 @@ namespace SandCastleHelpBuilder
             }
 
             // The process-wide current directory is changed for the tool and put back in the
-            // finally block, even when the tool fails or is stopped.
+            // finally block, even when the tool fails or is stopped; the process object is
+            // disposed there too, which leaves a tool that still runs, such as the viewer, running.
             string prevDirectory = Environment.CurrentDirectory;
+            Process prv = null;
             if (!string.IsNullOrEmpty(workingDirectory))
             {
                 Environment.CurrentDirectory = workingDirectory;
@@ -968,7 +969,7 @@ namespace SandCastleHelpBuilder
                 {
                     processStepCallback(string.Format("{0} {1}", Path.GetFileName(fileName), arguments ?? string.Empty), false);
                 }
-                Process prv = new Process();
+                prv = new Process();
                 prv.StartInfo.FileName = fileName;
                 prv.StartInfo.Arguments = arguments;
                 prv.StartInfo.UseShellExecute = false;
@@ -1028,6 +1029,8 @@ namespace SandCastleHelpBuilder
             finally
             {
                 Environment.CurrentDirectory = prevDirectory;
+                if (prv != null)
+                    prv.Dispose();
             }
         }
 
