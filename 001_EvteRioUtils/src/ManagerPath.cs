@@ -13,9 +13,8 @@ namespace EvteRio.Utils
 
 		public static string GetAbsolutePath(string relativePath, string basePath)
 		{
-			// Sets the process-wide current directory, which stays changed after the call returns.
-			Environment.CurrentDirectory = basePath;
-			return Path.GetFullPath(relativePath);
+			// Resolved against basePath without touching the process-wide current directory.
+			return Path.GetFullPath(Path.Combine(basePath, relativePath));
 		}
 
 		public static string GetRelativePath(string absolutePath, string basePath)

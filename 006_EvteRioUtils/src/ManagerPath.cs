@@ -30,10 +30,8 @@ namespace EvteRio.Utils
 		/// <returns></returns>
 		public static string GetAbsolutePath(string relativePath, string basePath)
 		{
-			// Changes the process-wide current directory as a side effect, which affects other
-			// relative paths in the process.
-			Environment.CurrentDirectory = basePath;
-			return Path.GetFullPath(relativePath);
+			// Resolved against basePath without touching the process-wide current directory.
+			return Path.GetFullPath(Path.Combine(basePath, relativePath));
 		}
 
 		/// <summary>

@@ -49,9 +49,9 @@ namespace EvteRio.Utils
 				System.Diagnostics.Trace.WriteLine("[WARNING] ManagerXSLT.SystemCrefToKeyword : Malformed cref found(" + cref + ")");
 				return String.Empty;
 			}
-			// Skips the two-character kind prefix and one more character, so "T:A.B" becomes
-			// "A.B"; the cref must be at least three characters long here.
-			cref = cref.Substring(3);
+			// Skips the two-character kind prefix, so "T:A.B" becomes "A.B"; the cref must be at
+			// least three characters long here.
+			cref = cref.Substring(2);
 			int index = cref.IndexOf('(');
 			if (index < 0)
 			{

@@ -20,7 +20,7 @@ namespace DocMounter.Tests
 			outer.Summary = "Intro with <b>bold</b>.\r\n<list type=\"bullet\">\r\n  <item>\r\n    <description>\r\n      one\r\n    </description>\r\n  </item>\r\n</list>\r\n<img src=\"logo.gif\" />";
 			ProjectNode inner = (ProjectNode)project.CreateProjectNode(ProjectNodeTypes.ConceptualTopic, "Details");
 			outer.AddSubProjectNode(inner);
-			inner.Summary = "<code>int x = 1;</code>\r\nSee <see cref=\"T:SampleLibrary.Circle\" />.";
+			inner.Summary = "<code>int x = 1;</code>\r\nSee <see cref=\"T:SampleLibrary.Circle\" /> and <see cref=\"T:Loose\" />.";
 
 			project.BuildManual(null, null);
 
@@ -32,6 +32,7 @@ namespace DocMounter.Tests
 			Assert.Contains("<li>", html);
 			Assert.Contains("<pre class=\"code\">int x = 1;</pre>", html);
 			Assert.Contains(">Circle</span>", html);
+			Assert.Contains(">Loose</span>", html);
 			Assert.Contains("src=\"Media" + Path.DirectorySeparatorChar + "logo.gif\"", html);
 			Assert.True(File.Exists(Path.Combine(manualDir, "Manual.css")));
 			Assert.True(File.Exists(Path.Combine(manualDir, "Media", "logo.gif")));
