@@ -12,10 +12,8 @@ namespace EvteRio.Utils
 		
 		public static string GetAbsolutePath(string relativePath, string basePath)
 		{
-			// Changes the process-wide current directory and leaves it changed, so any later
-			// relative path in the process resolves against basePath.
-			Environment.CurrentDirectory = basePath;
-			return Path.GetFullPath(relativePath);
+			// Resolved against basePath without touching the process-wide current directory.
+			return Path.GetFullPath(Path.Combine(basePath, relativePath));
 		}
 		
 		/// <summary>

@@ -117,9 +117,9 @@ namespace EvteRio.Utils
 				return String.Empty;
 			}
             
-			// Skips three characters, the kind, the colon and one more, so "T:System.String"
-			// yields "ystem.String" before the last dot is taken, giving "String".
-			string kw = cref.Substring(3);
+			// Skips the kind and the colon, so "T:System.String" yields "System.String" before the
+			// last dot is taken, giving "String".
+			string kw = cref.Substring(2);
             
 			int index = kw.IndexOf('(');
 			if( index < 0 )
@@ -269,9 +269,11 @@ namespace EvteRio.Utils
 			if( fAssemblies == null )
 				return false;
             
-			// Looks the name up with Type.GetType and not through fAssemblies, so a type is found
-			// only if that lookup can resolve it; otherwise it counts as not an enum.
+			// Looks the name up with Type.GetType and then in each of fAssemblies; a type found in
+			// neither counts as not an enum.
 			Type ownerType = Type.GetType( typeName );
+			for( int i=0; ownerType == null && i<fAssemblies.Length; i++ )
+				ownerType = fAssemblies[i].GetType( typeName );
 			if( ownerType != null && ownerType.IsEnum )
 				return true;
             return false;
