@@ -127,10 +127,10 @@ namespace EvteRio.Utils
                 fNDocConfig.Title = title;
             }
             fNDocConfig.DocSetList = docSetList;
-            // In cHtmlHeader, {0} becomes the image path and {1} the title. A null title or image
-            // path formats as an empty string here, even though the Title property gets its own
-            // null check.
-            fNDocConfig.HeaderHtml = string.Format(cHtmlHeader, imagePath, title);
+            // In cHtmlHeader, {0} becomes the image's file name, as the image is copied beside the
+            // pages below, and {1} the title. A null title or image path formats as an empty
+            // string here, even though the Title property gets its own null check.
+            fNDocConfig.HeaderHtml = string.Format(cHtmlHeader, Path.GetFileName(imagePath), title);
             // With a null version, the config keeps its default Version.
             if (version != null)
             {
