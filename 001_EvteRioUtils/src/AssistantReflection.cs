@@ -185,11 +185,11 @@ namespace EvteRio.Utils
 
 		/// <summary>
 		/// A type counts as external only if it and every enclosing type are public or nested
-		/// protected; the recursion ends at a top-level type.
+		/// protected (or protected internal); the recursion ends at a top-level type.
 		/// </summary>
 		public static bool IsExternal(Type type)
 		{
-			bool isExternal = type.IsPublic || type.IsNestedPublic || type.IsNestedFamily;
+			bool isExternal = type.IsPublic || type.IsNestedPublic || type.IsNestedFamily || type.IsNestedFamORAssem;
 			if(isExternal)
 			{
 				if(type.ReflectedType != null)
@@ -221,7 +221,8 @@ namespace EvteRio.Utils
 			if(field.IsSpecialName)
 				return false;
 
-			AccessAttributes access = GetAccessAttributes(field.IsPrivate, field.IsFamily, field.IsAssembly, field.IsFamilyOrAssembly);
+			// Private protected is visible only inside the assembly, so it counts as internal.
+			AccessAttributes access = GetAccessAttributes(field.IsPrivate, field.IsFamily, field.IsAssembly || field.IsFamilyAndAssembly, field.IsFamilyOrAssembly);
 			return (access == AccessAttributes.Public) || (access == AccessAttributes.Protected);
 		}
 
@@ -247,7 +248,8 @@ namespace EvteRio.Utils
 			if(checkIsSpecialName && method.IsSpecialName && !method.IsConstructor && !IsOperator(method))
 				return false;
 
-			AccessAttributes access = GetAccessAttributes(method.IsPrivate, method.IsFamily, method.IsAssembly, method.IsFamilyOrAssembly);
+			// Private protected is visible only inside the assembly, so it counts as internal.
+			AccessAttributes access = GetAccessAttributes(method.IsPrivate, method.IsFamily, method.IsAssembly || method.IsFamilyAndAssembly, method.IsFamilyOrAssembly);
 			return (access == AccessAttributes.Public) || (access == AccessAttributes.Protected);
 		}
 	}

@@ -174,7 +174,7 @@ namespace EvteRio.Utils {
         public static readonly string[,] cSubstitutes = new string[3, 2] { 
             { "<"       , "&lt;" }, 
             { ">"       , "&gt;" } ,
-            { "&"       , "&amp" }
+            { "&"       , "&amp;" }
         };
         #endregion Symbols made substitutes
     }

@@ -15,7 +15,7 @@ namespace EvteRio.Utils
 		/// Each row pairs a character with the entity text that replaces it when text is written
 		/// into XML.
 		/// </summary>
-		public static readonly string[,] cSubstitutes = { { "<", "&lt;" }, { ">", "&gt;" }, {"&", "&amp"} };
+		public static readonly string[,] cSubstitutes = { { "<", "&lt;" }, { ">", "&gt;" }, {"&", "&amp;"} };
 
 		public const string cAssembly = "assembly";
 		public const string cMembers = "members";

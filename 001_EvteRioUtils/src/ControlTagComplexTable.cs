@@ -188,6 +188,7 @@ namespace EvteRio.Utils
 					SystemBrushes.ControlDark,
 					e.CellBounds,
 					stringFormat);
+				stringFormat.Dispose();
 
 				e.Handled = true;
 			}

@@ -51,21 +51,25 @@ namespace EvteRio.Utils
 
 			// Splits on the separator that FullPath uses, so a value from SelectedTopicPath can be
 			// passed back here. Each segment is matched against the children of the last match,
-			// and the first node with equal text wins.
+			// and the first node with equal text wins; a segment with no match ends the search.
 			string[] paths = path.Split(fTreeViewTopics.PathSeparator[0]);
 			TreeNodeCollection nodes = fTreeViewTopics.Nodes;
 			TreeNode selectedNode = null;
 			for (int i = 0; i < paths.Length; i++)
 			{
+				bool matched = false;
 				foreach (TreeNode node in nodes)
 				{
 					if (node.Text == paths[i])
 					{
 						nodes = node.Nodes;
 						selectedNode = node;
+						matched = true;
 						break;
 					}
 				}
+				if (!matched)
+					break;
 			}
 
 			// The deepest node matched is selected. If nothing matched, the current selection is

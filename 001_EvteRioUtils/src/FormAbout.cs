@@ -212,8 +212,8 @@ namespace EvteRio.Utils
 		{
 			// The gradient spans the whole form at 225 degrees, so each repainted clip area gets
 			// its part of one continuous fill.
-			LinearGradientBrush lgb = new LinearGradientBrush(this.ClientRectangle, System.Drawing.Color.White, System.Drawing.Color.FromArgb(255, 243, 208), 225);
-			e.Graphics.FillRectangle(lgb, e.ClipRectangle);
+			using (LinearGradientBrush lgb = new LinearGradientBrush(this.ClientRectangle, System.Drawing.Color.White, System.Drawing.Color.FromArgb(255, 243, 208), 225))
+				e.Graphics.FillRectangle(lgb, e.ClipRectangle);
 		}
 
 		private void linkLabelMail_Click(object sender, System.EventArgs e)

@@ -179,6 +179,8 @@ namespace EvteRio.Utils
 		/// </summary>
 		public static void RefreshForm()
 		{
+			if (fFormInsertTag != null)
+				fFormInsertTag.Dispose();
 			fFormInsertTag = null;
 		}
 
@@ -302,6 +304,9 @@ namespace EvteRio.Utils
 
 			fCurTag = tag;
 
+			// Removed first, so a tag selected again is not subscribed twice.
+			tag.IsValidChanged -= new DelegateIsValidChanged(this.Tag_IsValidChanged);
+			tag.ValueEntered -= new MethodInvoker(this.Tag_ValueEntered);
 			tag.IsValidChanged += new DelegateIsValidChanged(this.Tag_IsValidChanged);
 			tag.ValueEntered += new MethodInvoker(this.Tag_ValueEntered);
 		}

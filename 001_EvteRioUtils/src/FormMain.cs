@@ -1856,7 +1856,9 @@ void RefreshProps()
 		if (fProps != null)
 			{
 			currentCtrl = fProps.Control;
+			member.Props.CanInsertChanged -= new DelegateCanInsertChanged(Props_CanInsertChanged);
 			member.Props.CanInsertChanged += new DelegateCanInsertChanged(Props_CanInsertChanged);
+			AdjustInsertControls(fProps.CanInsert);
 			}
 		else
 			{

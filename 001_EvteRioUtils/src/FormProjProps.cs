@@ -169,6 +169,7 @@ namespace EvteRio.Utils {
             // 
             this.fButtonCancel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
             this.fButtonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.fButtonCancel.CausesValidation = false;
             this.fButtonCancel.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.fButtonCancel.Location = new System.Drawing.Point(348, 510);
             this.fButtonCancel.Name = "fButtonCancel";

@@ -171,7 +171,7 @@ namespace EvteRio.Utils
 		
 		public static bool IsExternal(Type type)
 		{
-			bool show = type.IsPublic || type.IsNestedPublic || type.IsNestedFamily;
+			bool show = type.IsPublic || type.IsNestedPublic || type.IsNestedFamily || type.IsNestedFamORAssem;
 			if (!show)
 				return false;
 				
@@ -204,8 +204,9 @@ namespace EvteRio.Utils
 			if (field.IsSpecialName)
 				return false;
 
+			// Private protected is visible only inside the assembly, so it counts as internal.
 			AccessAttributes attrs = ReflectionManager.GetAccessAttributes(
-				field.IsPrivate, field.IsFamily, field.IsAssembly, field.IsFamilyOrAssembly);
+				field.IsPrivate, field.IsFamily, field.IsAssembly || field.IsFamilyAndAssembly, field.IsFamilyOrAssembly);
 
 			return attrs == AccessAttributes.Public || attrs == AccessAttributes.Protected;
 		}
@@ -232,8 +233,9 @@ namespace EvteRio.Utils
 				&& !ReflectionManager.IsOperator(method))
 				return false;
 
+			// Private protected is visible only inside the assembly, so it counts as internal.
 			AccessAttributes attrs = ReflectionManager.GetAccessAttributes(
-				method.IsPrivate, method.IsFamily, method.IsAssembly, method.IsFamilyOrAssembly);
+				method.IsPrivate, method.IsFamily, method.IsAssembly || method.IsFamilyAndAssembly, method.IsFamilyOrAssembly);
 
 			return attrs == AccessAttributes.Public || attrs == AccessAttributes.Protected;
 		}

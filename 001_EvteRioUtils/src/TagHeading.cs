@@ -58,9 +58,8 @@ namespace EvteRio.Utils
         {
             get
             {
-                // Text is not trimmed here, so whitespace alone counts as valid while ToString
-                // writes an empty heading.
-                return (this.TextBox.Text != null) && (this.TextBox.Text != string.Empty);
+                // Trimmed as ToString trims it, so whitespace alone is not a heading.
+                return (this.TextBox.Text != null) && (this.TextBox.Text.Trim() != string.Empty);
             }
         }
 

@@ -184,14 +184,15 @@ namespace EvteRio.Utils {
                 }
             }
 
-            // A nested type is qualified through its declaring type, so '+' never appears here.
+            // A nested type is qualified through its declaring type, so '+' never appears here. The
+            // qualifier keeps its dot; a type in the global namespace has neither.
             if (type.IsNested)
             {
-                fullName = GetFullName(type.DeclaringType);
+                fullName = GetFullName(type.DeclaringType) + ".";
             }
             else
             {
-                fullName = type.Namespace;
+                fullName = type.Namespace == null ? string.Empty : type.Namespace + ".";
             }
 
             int nameEnd;
@@ -203,9 +204,9 @@ namespace EvteRio.Utils {
                 // nested in a generic type counts as generic but has no suffix of its own.
                 nameEnd = type.Name.LastIndexOf(ConstsXmlHelp.cGenericTypeParameterPrexif);
                 if (nameEnd >= 0)
-                    return fullName + "." + type.Name.Substring(0, nameEnd) + GetGenericClosedConstructedTypeArgumentsString(type);
+                    return fullName + type.Name.Substring(0, nameEnd) + GetGenericClosedConstructedTypeArgumentsString(type);
             }
-            return fullName + "." + type.Name;
+            return fullName + type.Name;
         }
 
         /// <summary>

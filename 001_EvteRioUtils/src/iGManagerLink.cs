@@ -24,6 +24,7 @@ namespace EvteRio.Utils
 			{
 				// CAUTION: user should validate the hyperlink before
 			}
+			proc.Dispose();
 		}
 	}
 }

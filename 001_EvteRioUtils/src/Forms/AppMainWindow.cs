@@ -1955,6 +1955,8 @@ namespace EvteRio.Utils.Forms
 				if (fCurProjectNodeEditFeatures != null)
 				{
 					editCtrl = fCurProjectNodeEditFeatures.EditorControl;
+					// Removed first, so a node selected again is not subscribed twice.
+					curProjNode.EditFeatures.CanInsertChanged -= new DelegateCanInsertChanged(Props_CanInsertChanged);
 					curProjNode.EditFeatures.CanInsertChanged += new DelegateCanInsertChanged(Props_CanInsertChanged);
 				}
 				else

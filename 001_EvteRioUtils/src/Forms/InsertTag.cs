@@ -202,7 +202,9 @@ namespace EvteRio.Utils.Forms
         public static void RefreshForm()
         {
             // Dropping the cached form makes the next Show rebuild the tree from that call's
-            // project assemblies and the current media folder.
+            // project assemblies and the current media folder; the old form is disposed.
+            if (fFormInsertTag != null)
+                fFormInsertTag.Dispose();
             fFormInsertTag = null;
         }
 
@@ -411,6 +413,9 @@ namespace EvteRio.Utils.Forms
             // InsertText formats this tag when the dialog returns OK.
             fCurTag = tag;
 
+            // Removed first, so a tag selected again is not subscribed twice.
+            tag.IsValidChanged -= Tag_IsValidChanged;
+            tag.ValueEntered -= Tag_ValueEntered;
             tag.IsValidChanged += Tag_IsValidChanged;
             tag.ValueEntered += Tag_ValueEntered;
 
